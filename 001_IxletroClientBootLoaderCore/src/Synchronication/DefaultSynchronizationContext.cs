@@ -1,0 +1,39 @@
+namespace Ixletro.Client.BootLoader.Core.Synchronication
+{
+    using System.Threading;
+    using System.Windows.Forms;
+    using Contracts;
+
+    /// <summary>
+    /// Marshals callbacks onto the thread that called Initialize, using a hidden control whose
+    /// handle is created on that thread.
+    /// </summary>
+    public class DefaultSynchronizationContext : ISynchronization
+    {
+        private static Control _control;
+
+        public void Invoke(SendOrPostCallback sendOrPostDelegate, object message)
+        {
+            // Requires Initialize first. On the owning thread the callback runs directly;
+            // elsewhere Invoke blocks until it finishes.
+            if (_control.InvokeRequired)
+            {
+                _control.Invoke(sendOrPostDelegate, message);
+                return;
+            }
+
+            sendOrPostDelegate(message);
+        }
+
+        public void Initialize()
+        {
+            _control = new Control();
+            _control.CreateControl();
+        }
+
+        public void Dispose()
+        {
+            _control?.Dispose();
+        }
+    }
+}

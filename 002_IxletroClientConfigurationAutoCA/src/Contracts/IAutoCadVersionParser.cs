@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using Ixletro.Client.Configuration.AutoCAD.Instance;
+
+namespace Ixletro.Client.Configuration.AutoCAD.Contracts
+{
+    public interface IAutoCadVersionParser
+    {
+        /// <summary>
+        /// Sets Version on each given instance in place.
+        /// </summary>
+        void Parse(IList<AutoCadInstance> instances);
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Ixletro.Client.Configuration.AutoCAD.Contracts;
+using Ixletro.Client.Configuration.AutoCAD.Instance;
+
+namespace Ixletro.Client.Configuration.AutoCAD.Locale
+{
+    public class AutoCadLocaleParser : IAutoCadLocaleParser
+    {
+        private AutoCadLocale _defaultLocale;
+        private IList<AutoCadLocale> _locales;
+
+        /// <summary>
+        /// Built once by reflection over the public static fields of LanguageConstants. Each field
+        /// name becomes Name and its constant value becomes Code, so every such field must be an
+        /// int constant or this throws.
+        /// </summary>
+        private IList<AutoCadLocale> GetLocales()
+        {
+            if (_locales != null)
+            {
+                return _locales;
+            }
+
+            _defaultLocale = new AutoCadLocale();
+            _defaultLocale.Code = 0;
+            _defaultLocale.Name = "Unknown";
+
+            var fields = typeof(LanguageConstants).GetFields(BindingFlags.Public | BindingFlags.Static);
+            _locales = new List<AutoCadLocale>();
+
+            foreach (var fieldInfo in fields)
+            {
+                object value = fieldInfo.GetRawConstantValue();
+                _locales.Add(new AutoCadLocale()
+                             {
+                                 Name = fieldInfo.Name,
+                                 Code = (int)value
+                             });
+            }
+
+            return _locales;
+        }
+
+
+        public void Parse(IList<AutoCadInstance> instances)
+        {
+            foreach (var instance in instances)
+            {
+                FindLocale(instance);
+            }
+        }
+
+        private void FindLocale(AutoCadInstance instance)
+        {
+            // Takes the text after the first colon. With no colon, IndexOf returns -1 and the
+            // whole key is used.
+            string localeID = instance.RegistryKey.Substring(instance.RegistryKey.IndexOf(":", StringComparison.InvariantCultureIgnoreCase) + 1);
+            if (localeID.Length < 3)
+            {
+                instance.Locale = _defaultLocale;
+                return;
+            }
+
+            int locale;
+            // Only the last two characters are parsed, e.g. "409" yields "09", which is 9.
+            if (!int.TryParse(localeID.Substring(localeID.Length - 2), out locale))
+            {
+                instance.Locale = _defaultLocale;
+                return;
+            }
+
+
+            AutoCadLocale found = null;
+            // The loop does not stop at a match, so if codes repeat the last matching entry wins.
+            foreach (var loc in GetLocales())
+            {
+                if (loc.Code == locale)
+                {
+                    found = loc;
+                }
+            }
+
+            if (found == null)
+            {
+                instance.Locale = _defaultLocale;
+                return;
+            }
+
+            instance.Locale = found;
+        }
+    }
+}

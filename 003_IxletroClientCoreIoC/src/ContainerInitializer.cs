@@ -1,0 +1,36 @@
+namespace Ixletro.Client.Core.IoC
+{
+    using Autofac;
+
+    public class ContainerInitializer
+    {                        
+        public ContainerBuilder Builder { get; }
+
+        public ContainerInitializer()
+        {
+            this.Builder = new ContainerBuilder() ;
+        }
+
+        /// <summary>
+        /// Call after every Include; later registrations on Builder never reach the container given
+        /// to the locator.
+        /// </summary>
+        public void Build()
+        {
+            var container = this.Builder.Build();
+            RapidPadServiceLocator.Instance.InitializeContainer(container);
+        }
+
+        public ContainerInitializer Include(IocInitDelegate initDelegate)
+        {
+            return initDelegate(this);
+        }
+
+        public ContainerInitializer Include(IocInitContainerDelegate initDelegate)
+        {
+            // The builder the delegate returns is ignored.
+            initDelegate(this.Builder);
+            return this;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Ixletro.Client.AutoCAD.Model;
+using Ixletro.Client.BootLoader.Communication.Modern.Contracts;
+using Ixletro.Client.BootLoader.Core.Contracts.Commands;
+using Ixletro.Client.Core.IoC;
+
+namespace Ixletro.Client.BootLoader.Communication.Modern.RemoteObjects
+{
+    public class WcfAutoCadInstanceRemoteObject : IWcfAutoCadPluginInstance
+    {
+        /// <summary>
+        /// The handler is resolved per call from the service locator, and the command is only
+        /// queued here, not run.
+        /// </summary>
+        public void Execute(AutoCadCommand command)
+        {
+            ICommandHandler<AutoCadCommand> commandHandler = RapidPadServiceLocator.Instance.Resolve<ICommandHandler<AutoCadCommand>>();
+            commandHandler.QueueCommand(command);
+        }
+
+        public string Heartbeat()
+        {
+            // Any reply shows that the host is up.
+            return "Hello";
+        }
+    }
+}

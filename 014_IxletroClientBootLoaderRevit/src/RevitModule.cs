@@ -1,0 +1,21 @@
+namespace Ixletro.Client.BootLoader.Revit
+{
+    using Autofac.Builder;
+
+    using Ixletro.Client.Core.IoC;
+
+    /// <summary>
+    /// Registers the application and panel factories; a new instance is created for each resolve.
+    /// </summary>
+    public class RevitModule : BaseModule
+    {
+        protected override void Load(ContainerBuilder builder)
+        {
+            base.Load(builder);
+
+            builder.Register<ApplicationFactory>().FactoryScoped();
+            builder.Register<AddinPanelFactory>().FactoryScoped();
+
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using Autofac.Builder;
+using Ixletro.Client.Logging.Contracts;
+
+namespace Ixletro.Client.Logging
+{
+	public class LoggingModule : Module
+	{
+		private readonly Type _configuratorType;
+
+		/// <summary>
+		/// Passing null selects DefaultLog4NetConfigurator.
+		/// </summary>
+		public LoggingModule()
+			: this(null)
+		{			
+		}
+
+		public LoggingModule(Type configuratorType = null)
+		{
+			_configuratorType = configuratorType ?? typeof(DefaultLog4NetConfigurator);
+		}
+
+		protected override void Load(ContainerBuilder builder)
+		{
+			base.Load(builder);
+			// Components registered by this module get a new instance per resolve.
+			builder.SetDefaultScope(Autofac.InstanceScope.Factory);
+
+			builder.Register<DefaultLog4NetLogger>()
+				.As<ILogger>()
+				.FactoryScoped();
+
+			// The type must implement ILog4NetConfigurator and be constructible by the container.
+			builder.Register(_configuratorType)
+				.As<ILog4NetConfigurator>()
+				.FactoryScoped();
+
+			// An ILogger<T> resolves to a logger named after T.
+			builder.RegisterGeneric(typeof (BaseTypedLog4NetLogger<>))
+				.As(typeof(ILogger<>))
+				.FactoryScoped();
+		}
+	}
+}

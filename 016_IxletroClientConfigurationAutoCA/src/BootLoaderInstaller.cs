@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using Ixletro.Client.Configuration.AutoCAD.Contracts;
+using Ixletro.Client.Configuration.AutoCAD.Revit;
+
+namespace Ixletro.Client.Configuration.AutoCAD
+{
+	/// <summary>
+	/// Gathers AutoCAD and Revit installations into one list for display as plugins.
+	/// </summary>
+	public class BootLoaderInstaller
+	{
+		private readonly RevitInstallationHandler _revitInstallationHandler;
+		private readonly IAutoCadInstanceParser _autoCadInstanceParser;
+
+		public BootLoaderInstaller(RevitInstallationHandler revitInstallationHandler, IAutoCadInstanceParser autoCadInstanceParser)
+		{
+			_revitInstallationHandler = revitInstallationHandler;
+			_autoCadInstanceParser = autoCadInstanceParser;
+		}
+
+		public IList<IPlugin> GetPlugins()
+		{
+			// AutoCAD instances come first, then Revit ones, and callers see that order.
+			var autoCadInstances = _autoCadInstanceParser.Parse();
+			var revitInstances = _revitInstallationHandler.GetRevitInstances();
+
+			var supported = new List<IPlugin>();
+
+			foreach (var autoCadInstance in autoCadInstances)
+			{
+				supported.Add(autoCadInstance);
+			}
+
+			// Items is assumed non-null here, although GetRevitInstances can return null after an
+			// exception.
+			foreach (var revitInstance in revitInstances.Items)
+			{
+				supported.Add(revitInstance);
+			}
+
+			return supported;
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace Ixletro.Core.Api.Base {
+    public class BaseRequest {
+    }
+}

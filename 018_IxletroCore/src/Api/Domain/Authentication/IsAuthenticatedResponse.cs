@@ -1,0 +1,5 @@
+namespace Ixletro.Core.Api.Domain.Authentication {
+    public class IsAuthenticatedResponse {
+        public string Email { get; set; }
+    }
+}

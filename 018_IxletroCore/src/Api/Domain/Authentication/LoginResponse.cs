@@ -1,0 +1,5 @@
+namespace Ixletro.Core.Api.Domain.Authentication {
+    public class LoginResponse {
+        public string Token { get; set; }
+    }
+}

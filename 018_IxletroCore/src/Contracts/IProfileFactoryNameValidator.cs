@@ -1,0 +1,5 @@
+namespace Ixletro.Core.Contracts {
+    public interface IProfileFactoryNameValidator {
+        string ValidateName(string profileName);
+    }
+}

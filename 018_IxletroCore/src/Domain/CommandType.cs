@@ -1,0 +1,6 @@
+namespace Ixletro.Core.Domain {
+    public enum CommandType {
+        AutoCAD = 0,
+        Revit,
+    }
+}

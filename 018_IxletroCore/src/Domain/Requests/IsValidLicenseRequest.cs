@@ -1,0 +1,5 @@
+namespace Ixletro.Core.Domain.Requests {
+    public class IsValidLicenseRequest {
+        public string MachineName { get; set; }
+    }
+}

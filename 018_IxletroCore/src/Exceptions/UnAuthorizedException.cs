@@ -1,0 +1,7 @@
+using System;
+
+namespace Ixletro.Core.Exceptions {
+    public class UnAuthorizedException : Exception {
+        public UnAuthorizedException() { }
+    }
+}

@@ -1,0 +1,11 @@
+using Ixletro.Client.Setup.Bootstrapper;
+
+namespace Ixletro.Client.Setup.Installer.Bootstrapper.Contracts
+{
+    public interface IProgressHelper
+    {
+        void UpdateProgress();
+        void UpdateProgress(double status);
+        void UpdateProgress(string statusText);
+    }
+}
