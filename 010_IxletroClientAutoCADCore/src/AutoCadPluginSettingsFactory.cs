@@ -9,6 +9,6 @@ namespace Ixletro.Client.AutoCAD.Core
         /// <summary>
         /// Marks this factory as the one serving drawing-program commands.
         /// </summary>
-        public CommandType Type { get { return CommandType.AutoCad; } }
+        public CommandType Type { get { return CommandType.AutoCAD; } }
     }
 }

@@ -20,16 +20,16 @@ namespace Ixletro.Client.BootLoader.Core.Communication
 
         protected Type GetContractType()
         {
-            // Only CommandType.AutoCad selects the AutoCAD types; every other value falls back to
+            // Only CommandType.AutoCAD selects the AutoCAD types; every other value falls back to
             // the Revit types.
-            return _pluginSettingsFactory.Type == CommandType.AutoCad
+            return _pluginSettingsFactory.Type == CommandType.AutoCAD
                 ? _communicationSettingsFactory.AutoCadInstanceContractType
                 : _communicationSettingsFactory.RevitInstanceContractType;
         }
 
         protected Type GetServiceType()
         {
-            return _pluginSettingsFactory.Type == CommandType.AutoCad
+            return _pluginSettingsFactory.Type == CommandType.AutoCAD
                 ? _communicationSettingsFactory.AutoCadInstanceServiceType
                 : _communicationSettingsFactory.RevitInstanceServiceType;
         }

@@ -8,6 +8,7 @@ namespace Ixletro.Client.BootLoader.Core.IoC
     using Core.Contracts;
     using Client.Core.Contracts.Services;
     using Client.Core.Services;
+    using ErrorHandling;
     using Helper.IoC;
 
     public static class ContainerInitializerExtensions
@@ -34,6 +35,7 @@ namespace Ixletro.Client.BootLoader.Core.IoC
             builder.RegisterType<WebsiteDomainFactory>().As<IWebsiteDomainFactory>();
             builder.RegisterType<UserNotificationHelper>().As<IUserNotificationHelper>();
             builder.RegisterType<Synchronication.DefaultSynchronizationContext>().As<ISynchronization>();
+            builder.RegisterType<ErrorHandler>().As<IErrorHandler>();
 
             return initializer;
         }

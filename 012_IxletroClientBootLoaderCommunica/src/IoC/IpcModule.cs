@@ -1,4 +1,4 @@
-using Autofac.Builder;
+using Autofac;
 using Ixletro.Client.BootLoader.Communication.Legacy.Contracts;
 using Ixletro.Client.BootLoader.Core.Contracts.Communication;
 using Ixletro.Client.Core.IoC;
@@ -12,11 +12,11 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy.IoC
         {
             base.Load(builder);
 
-            builder.Register<IpcCommunicationHelper>().As<IIpcCommunicationHelper>().FactoryScoped();
-            builder.Register<IpcChannelWrapper>().As<IIpcChannelWrapper>().FactoryScoped();
-            builder.Register<IpcClientAppClientProxy>().As<IClientAppClientProxy>().FactoryScoped();
-            builder.Register<IpcPluginInstanceServiceFactory>().As<IPluginInstanceServiceFactory>().FactoryScoped();
-            builder.Register<IpcCommunicationSettingsFactory>().As<ICommunicationSettingsFactory>().FactoryScoped();
+            builder.RegisterType<IpcCommunicationHelper>().As<IIpcCommunicationHelper>().InstancePerDependency();
+            builder.RegisterType<IpcChannelWrapper>().As<IIpcChannelWrapper>().InstancePerDependency();
+            builder.RegisterType<IpcClientAppClientProxy>().As<IClientAppClientProxy>().InstancePerDependency();
+            builder.RegisterType<IpcPluginInstanceServiceFactory>().As<IPluginInstanceServiceFactory>().InstancePerDependency();
+            builder.RegisterType<IpcCommunicationSettingsFactory>().As<ICommunicationSettingsFactory>().InstancePerDependency();
         }   
         #endregion
     }

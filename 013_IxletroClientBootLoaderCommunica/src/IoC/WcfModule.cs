@@ -1,4 +1,4 @@
-using Autofac.Builder;
+using Autofac;
 using Ixletro.Client.BootLoader.Communication.Modern.Contracts;
 using Ixletro.Client.BootLoader.Core.Contracts.Communication;
 using Ixletro.Client.Core.IoC;
@@ -14,15 +14,15 @@ namespace Ixletro.Client.BootLoader.Communication.Modern.IoC
             base.Load(builder);
             
             // Factory scoped, so each resolve returns a new instance.
-            builder.Register<WcfCommunicationHelper>().As<IWcfCommunicationHelper>().FactoryScoped();
-            builder.Register<WcfChannelWrapper>().As<IWcfChannelWrapper>().FactoryScoped();
+            builder.RegisterType<WcfCommunicationHelper>().As<IWcfCommunicationHelper>().InstancePerDependency();
+            builder.RegisterType<WcfChannelWrapper>().As<IWcfChannelWrapper>().InstancePerDependency();
 
             // Each proxy instance is new, but the channel is static and so stays shared among
             // them.
-            builder.Register<WcfClientAppClientProxy>().As<IClientAppClientProxy>().FactoryScoped();
+            builder.RegisterType<WcfClientAppClientProxy>().As<IClientAppClientProxy>().InstancePerDependency();
 
-            builder.Register<WcfPluginInstanceServiceFactory>().As<IPluginInstanceServiceFactory>().FactoryScoped();
-            builder.Register<WcfCommunicationSettingsFactory>().As<ICommunicationSettingsFactory>().FactoryScoped();
+            builder.RegisterType<WcfPluginInstanceServiceFactory>().As<IPluginInstanceServiceFactory>().InstancePerDependency();
+            builder.RegisterType<WcfCommunicationSettingsFactory>().As<ICommunicationSettingsFactory>().InstancePerDependency();
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
         /// run first.
         /// </summary>
         public string DisplayName => this.Version.DisplayName + (IsLight ? " LT" : string.Empty);
-        public CommandType Type => CommandType.AutoCad;
+        public CommandType Type => CommandType.AutoCAD;
         public bool Supported => this.Version.Supported;
         public bool Installed => this.ClientAlreadyInstalled;
 

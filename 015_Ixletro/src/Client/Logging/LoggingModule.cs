@@ -1,5 +1,5 @@
 using System;
-using Autofac.Builder;
+using Autofac;
 using Ixletro.Client.Logging.Contracts;
 
 namespace Ixletro.Client.Logging
@@ -25,21 +25,19 @@ namespace Ixletro.Client.Logging
 		{
 			base.Load(builder);
 			// Components registered by this module get a new instance per resolve.
-			builder.SetDefaultScope(Autofac.InstanceScope.Factory);
-
-			builder.Register<DefaultLog4NetLogger>()
+			builder.RegisterType<DefaultLog4NetLogger>()
 				.As<ILogger>()
-				.FactoryScoped();
+				.InstancePerDependency();
 
 			// The type must implement ILog4NetConfigurator and be constructible by the container.
-			builder.Register(_configuratorType)
+			builder.RegisterType(_configuratorType)
 				.As<ILog4NetConfigurator>()
-				.FactoryScoped();
+				.InstancePerDependency();
 
 			// An ILogger<T> resolves to a logger named after T.
 			builder.RegisterGeneric(typeof (BaseTypedLog4NetLogger<>))
 				.As(typeof(ILogger<>))
-				.FactoryScoped();
+				.InstancePerDependency();
 		}
 	}
 }

@@ -1,0 +1,8 @@
+namespace Ixletro.Client.Core.Configuration
+{
+    using Contracts;
+
+    public class FileHelper : IFileHelper
+    {
+    }
+}

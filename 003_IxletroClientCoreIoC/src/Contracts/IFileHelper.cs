@@ -1,0 +1,6 @@
+namespace Ixletro.Client.Core.Contracts
+{
+    public interface IFileHelper
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ixletro.Client.Core.Contracts.Services
+{
+    public enum WebLinkTypes
+    {
+        Help,
+        Support,
+        AutoCad
+    }
+}
