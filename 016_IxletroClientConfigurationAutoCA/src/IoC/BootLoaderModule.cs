@@ -1,4 +1,4 @@
-using Autofac.Builder;
+using Autofac;
 using Ixletro.Client.Configuration.AutoCAD.Contracts;
 using Ixletro.Client.Configuration.AutoCAD.Instance;
 using Ixletro.Client.Configuration.AutoCAD.Locale;
@@ -17,18 +17,18 @@ namespace Ixletro.Client.Configuration.AutoCAD.IoC
 		{
 			base.Load(builder);
 
-			builder.Register<AutoCadLocaleParser>().As<IAutoCadLocaleParser>();
-			builder.Register<AutoCadVersionParser>().As<IAutoCadVersionParser>();
-			builder.Register<AutoCadRegistryHelper>().As<IAutoCadRegistryHelper>();
-			builder.Register<AutoCadInstanceParser>().As<IAutoCadInstanceParser>();
-			builder.Register<AutoCadInstaller>().As<IAutoCadInstaller>();
+			builder.RegisterType<AutoCadLocaleParser>().As<IAutoCadLocaleParser>().SingleInstance();
+			builder.RegisterType<AutoCadVersionParser>().As<IAutoCadVersionParser>().SingleInstance();
+			builder.RegisterType<AutoCadRegistryHelper>().As<IAutoCadRegistryHelper>().SingleInstance();
+			builder.RegisterType<AutoCadInstanceParser>().As<IAutoCadInstanceParser>().SingleInstance();
+			builder.RegisterType<AutoCadInstaller>().As<IAutoCadInstaller>().SingleInstance();
 			// Uninstaller and handlers are resolved by concrete type, not by an interface.
-			builder.Register<AutoCadUninstaller>();
-			builder.Register<BootLoaderFilenameFactory>().As<IBootLoaderFilenameFactory>();
-			builder.Register<AutoCadInstallationHandler>();
-			builder.Register<RevitInstallationHandler>();
-			builder.Register<RevitProcessHelper>();
-			builder.Register<BootLoaderInstaller>();
+			builder.RegisterType<AutoCadUninstaller>().SingleInstance();
+			builder.RegisterType<BootLoaderFilenameFactory>().As<IBootLoaderFilenameFactory>().SingleInstance();
+			builder.RegisterType<AutoCadInstallationHandler>().SingleInstance();
+			builder.RegisterType<RevitInstallationHandler>().SingleInstance();
+			builder.RegisterType<RevitProcessHelper>().SingleInstance();
+			builder.RegisterType<BootLoaderInstaller>().SingleInstance();
 		}
 	}
 }
