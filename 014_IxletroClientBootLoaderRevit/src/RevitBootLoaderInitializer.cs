@@ -3,6 +3,7 @@ namespace Ixletro.Client.BootLoader.Revit
     using Autodesk.Revit.ApplicationServices;
     using Autodesk.Revit.UI;
     using Autodesk.Revit.UI.Events;
+    using Autofac;
 
     using Ixletro.Client.BootLoader.Communication.Modern.IoC;
     using Ixletro.Client.BootLoader.Core.Contracts;

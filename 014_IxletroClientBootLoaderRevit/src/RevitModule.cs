@@ -1,6 +1,6 @@
 namespace Ixletro.Client.BootLoader.Revit
 {
-    using Autofac.Builder;
+    using Autofac;
 
     using Ixletro.Client.Core.IoC;
 
@@ -13,8 +13,8 @@ namespace Ixletro.Client.BootLoader.Revit
         {
             base.Load(builder);
 
-            builder.Register<ApplicationFactory>().FactoryScoped();
-            builder.Register<AddinPanelFactory>().FactoryScoped();
+            builder.RegisterType<ApplicationFactory>().InstancePerDependency();
+            builder.RegisterType<AddinPanelFactory>().InstancePerDependency();
 
         }
     }
