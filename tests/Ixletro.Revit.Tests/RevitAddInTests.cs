@@ -121,7 +121,7 @@ namespace Ixletro.Revit.Tests
             link.InSync = true;
             Assert.All(commands, command => Assert.Equal(Result.Succeeded, Run(command)));
 
-            var handle = Process.GetCurrentProcess().MainWindowHandle;
+            var handle = new HandleDetector().GetHandle();
             Assert.Equal(new[] { "RapidPad is not running.", "RapidPad is not running.", "RapidPad is not running.", $"Commands {handle}", $"Settings {handle}", $"About {handle}" }, link.Calls);
         }
 
