@@ -18,9 +18,9 @@ namespace Ixletro.Client.Setup.Revit
             containerBuilder.RegisterModule<LoggingModule>();
             containerBuilder.RegisterModule<BootLoaderModule>();
 
-            containerBuilder.Register<Configuration.AutoCAD.RevitInstanceHelper>();
-            containerBuilder.Register<StartupService>();
-            containerBuilder.Register<ArgumentHelper>();
+            containerBuilder.RegisterType<Configuration.AutoCAD.RevitInstanceHelper>().SingleInstance();
+            containerBuilder.RegisterType<StartupService>().SingleInstance();
+            containerBuilder.RegisterType<ArgumentHelper>().SingleInstance();
 
             // Registrations made after this call are not part of the built locator.
             containerBuilder.InitializeServiceLocator();
