@@ -27,9 +27,10 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
         public bool ShouldInstallClient { get; set; }
         public bool IsUserProfile { get; }
         /// <summary>
-        /// LT edition is detected by "LT" anywhere in the full key path, matched case-sensitively.
+        /// LT edition is detected by "LT" anywhere in the full key path, matched in any case (Mono's
+        /// registry gives key names in lower case).
         /// </summary>
-        public bool IsLight => RegistryKey.Contains("LT");
+        public bool IsLight => RegistryKey.IndexOf("LT", System.StringComparison.InvariantCultureIgnoreCase) != -1;
         internal string AutoCadRegistryKeyPrefix => GetAutoCadRegistryKeyPrefix(IsLight);
 
         #region IPlugin

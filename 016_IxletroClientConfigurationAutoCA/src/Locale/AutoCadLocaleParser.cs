@@ -57,7 +57,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
 			var numberCode = localeCode.Substring(localeCode.Length - 2);
 			int intCode;
 
-			if (!int.TryParse(numberCode, out intCode))
+			if (!int.TryParse(numberCode, System.Globalization.NumberStyles.HexNumber, null, out intCode))
 			{
 				instance.Locale = _defaultLocale;
 				return;
