@@ -11,17 +11,21 @@ namespace Ixletro.Client.Configuration.AutoCAD
 	{
 		private readonly RevitInstallationHandler _revitInstallationHandler;
 		private readonly IAutoCadInstanceParser _autoCadInstanceParser;
+		private readonly IAutoCadInstaller _autoCadInstaller;
 
-		public BootLoaderInstaller(RevitInstallationHandler revitInstallationHandler, IAutoCadInstanceParser autoCadInstanceParser)
+		public BootLoaderInstaller(RevitInstallationHandler revitInstallationHandler, IAutoCadInstanceParser autoCadInstanceParser, IAutoCadInstaller autoCadInstaller)
 		{
 			_revitInstallationHandler = revitInstallationHandler;
 			_autoCadInstanceParser = autoCadInstanceParser;
+			_autoCadInstaller = autoCadInstaller;
 		}
 
 		public IList<IPlugin> GetPlugins()
 		{
 			// AutoCAD instances come first, then Revit ones, and callers see that order.
 			var autoCadInstances = _autoCadInstanceParser.Parse();
+			// Installed reads ClientAlreadyInstalled, which only this check sets.
+			_autoCadInstaller.CheckForExistingInstallations(autoCadInstances);
 			var revitInstances = _revitInstallationHandler.GetRevitInstances();
 
 			var supported = new List<IPlugin>();

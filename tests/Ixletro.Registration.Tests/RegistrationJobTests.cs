@@ -33,7 +33,7 @@ namespace Ixletro.Registration.Tests
             using (var registry = new TestRegistry())
             {
                 registry.Add(Full2013);
-                registry.Add(Light2013);
+                registry.Add(Light2013 + RapidPad);
                 registry.Add(User + @"AutoCAD\R19.0\ACAD-B001:409");
                 registry.Add(User + @"AutoCAD\R20.0\ACAD-E001:409");
                 registry.AddRevit("2011");
@@ -44,7 +44,7 @@ namespace Ixletro.Registration.Tests
                 var plugins = TestRegistry.Container().Resolve<BootLoaderInstaller>().GetPlugins()
                     .Select(p => $"{p.Type} {p.DisplayName} {p.Supported} {p.Installed}").ToList();
 
-                Assert.Equal(new[] { "AutoCAD AutoCAD 2013 True False", "AutoCAD AutoCAD 2013 LT True False", "AutoCAD AutoCAD 2015 True False" }, plugins.Take(3));
+                Assert.Equal(new[] { "AutoCAD AutoCAD 2013 True False", "AutoCAD AutoCAD 2013 LT True True", "AutoCAD AutoCAD 2015 True False" }, plugins.Take(3));
                 Assert.Equal(new[] { "Revit Revit 2011 False False", "Revit Revit 2014 True True" }, plugins.Skip(3).OrderBy(p => p));
             }
         }
