@@ -18,7 +18,11 @@ namespace Ixletro.Client.Core.Services
 
         public void Open(WebLinkTypes type)
         {
-            Process.Start(GetUrl(type));
+            // Mono hands a bare URL to no opener, so there the desktop's opener is started by name.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", GetUrl(type));
+            else
+                Process.Start(GetUrl(type));
         }
 
         public string GetUrl(WebLinkTypes type)

@@ -43,14 +43,14 @@ namespace Ixletro.Client.AutoCAD.Core.IoC
         {
             base.Load(builder);
 
-            builder.Register(_messageWriterType).As<IMessageWriter>().FactoryScoped();
-            builder.Register(_autoCadVersionedExecutorType).As<IAutoCadExecutor>().FactoryScoped();
-            builder.Register<AutoCadPluginSettingsFactory>().As<IPluginSettingsFactory>().FactoryScoped();
-            builder.Register<AutoCadCommandHandler>().As<ICommandHandler<AutoCadCommand>>().As<ICommandHandler>().FactoryScoped();
-            builder.Register<ConfigurationStateHelper>().As<IConfigurationStateHelper>().FactoryScoped();
-            builder.Register<ConfigurationPathFactory>().As<IConfigurationPathFactory>().FactoryScoped();
-            builder.Register<ConfigurationController>().As<IConfigurationController>().FactoryScoped();
-            builder.Register(_autoCadVersionInfoType).As<IAutoCadVersionInfo>().FactoryScoped();
+            builder.RegisterType(_messageWriterType).As<IMessageWriter>().InstancePerDependency();
+            builder.RegisterType(_autoCadVersionedExecutorType).As<IAutoCadExecutor>().InstancePerDependency();
+            builder.RegisterType<AutoCadPluginSettingsFactory>().As<IPluginSettingsFactory>().InstancePerDependency();
+            builder.RegisterType<AutoCadCommandHandler>().As<ICommandHandler<AutoCadCommand>>().As<ICommandHandler>().InstancePerDependency();
+            builder.RegisterType<ConfigurationStateHelper>().As<IConfigurationStateHelper>().InstancePerDependency();
+            builder.RegisterType<ConfigurationPathFactory>().As<IConfigurationPathFactory>().InstancePerDependency();
+            builder.RegisterType<ConfigurationController>().As<IConfigurationController>().InstancePerDependency();
+            builder.RegisterType(_autoCadVersionInfoType).As<IAutoCadVersionInfo>().InstancePerDependency();
 
             // Must run after the version info type is known, since the handler type comes from it.
             AddConfigurationHandler(builder, _autoCadVersionInfoType);
@@ -68,7 +68,7 @@ namespace Ixletro.Client.AutoCAD.Core.IoC
 
             // Creates a quick container to check if a configuration handler would be usable if resolved.
             RapidPadContainerBuilder containerBuilder = new RapidPadContainerBuilder();
-            containerBuilder.Register(autoCadVersionInfoType).As<IAutoCadVersionInfo>().FactoryScoped();
+            containerBuilder.RegisterType(autoCadVersionInfoType).As<IAutoCadVersionInfo>().InstancePerDependency();
             IContainer container = containerBuilder.Build();
 
             // Resolve data to see if the configuration handler type is defined.
@@ -79,7 +79,7 @@ namespace Ixletro.Client.AutoCAD.Core.IoC
             {
                 // When the type is null, no handler is registered; resolving IConfigurationHandler
                 // then fails, so callers must check SupportCui first.
-                builder.Register(autoCadInfo.ConfigurationHandlerType).As<IConfigurationHandler>().FactoryScoped();
+                builder.RegisterType(autoCadInfo.ConfigurationHandlerType).As<IConfigurationHandler>().InstancePerDependency();
             }
         }
     }
