@@ -65,7 +65,7 @@ namespace Ixletro.AutoCAD.Tests
         [Fact]
         public void AddIn2013LinksSendsCommandsToExecuteOpensTheAppsWindowAndItsHelpPage()
         {
-            LinksRunsTheAppsCommandsAndUnlinks("2013", "Couldn't find RapidPad toolbar", (session, app, acad) =>
+            LinksRunsTheAppsCommandsAndUnlinks("2013", "Updated Help location", (session, app, acad) =>
             {
                 acad.Type("rpCommands");
                 app.WaitFor("ShowCommandsWindow over window " + Registered.Match(app.Output).Groups[1].Value + "\n");

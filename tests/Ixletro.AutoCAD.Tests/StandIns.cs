@@ -16,7 +16,7 @@ namespace Ixletro.AutoCAD.Tests
     /// </summary>
     public sealed class Session : IDisposable
     {
-        private static readonly string Bin = Path.GetDirectoryName(new Uri(typeof(Session).Assembly.CodeBase).LocalPath);
+        public static readonly string Bin = Path.GetDirectoryName(new Uri(typeof(Session).Assembly.CodeBase).LocalPath);
         private readonly List<StandIn> _started = new List<StandIn>();
 
         public Session()

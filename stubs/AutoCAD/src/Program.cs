@@ -32,6 +32,7 @@ namespace Autodesk.AutoCAD.Internal
             var database = new Database();
             ApplicationServices.Core.Application.DocumentManager.Add(new Document(database));
             HostApplicationServices.WorkingDatabase = database;
+            Customizations.Start();
 
             var types = Assembly.LoadFrom(Path.GetFullPath(args[0])).GetTypes();
             foreach (var type in types)
