@@ -85,18 +85,23 @@ namespace Ixletro.AutoCAD.Tests
     {
         private readonly Process _process;
         private readonly StringBuilder _output = new StringBuilder();
+        private readonly List<Thread> _readers = new List<Thread>();
 
         public StandIn(Process process)
         {
             _process = process;
             foreach (var reader in new[] { process.StandardOutput, process.StandardError })
-                new Thread(() =>
+            {
+                var thread = new Thread(() =>
                 {
                     int c;
                     while ((c = reader.Read()) >= 0)
                         lock (_output)
                             _output.Append((char)c);
-                }) { IsBackground = true }.Start();
+                }) { IsBackground = true };
+                thread.Start();
+                _readers.Add(thread);
+            }
         }
 
         public string Output
@@ -122,8 +127,7 @@ namespace Ixletro.AutoCAD.Tests
         public void End()
         {
             _process.StandardInput.Close();
-            Until(() => _process.HasExited, "the end", Output);
-            Thread.Sleep(200);
+            Until(() => _process.HasExited && _readers.TrueForAll(r => !r.IsAlive), "the end", Output);
         }
 
         public void Kill()
