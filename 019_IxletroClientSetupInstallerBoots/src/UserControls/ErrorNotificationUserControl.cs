@@ -113,7 +113,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
                 // the UI thread.
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    lblHelpUs.Visible = false;
+                    lblHelpUs.Visible = true;
                     lblSendStatus.Visible = false;
                     sendProgress.Visible = false;
                     btnExit.Visible = true;
@@ -130,6 +130,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
                 // again.
                 this.Invoke(new MethodInvoker(() =>
                 {
+                    lblHelpUs.Visible = true;
                     lblHelpUs.Text = "Diagnostics report could not be sent. Please contact RapidPad support at support@vendor.example.";
                     lblHelpUs.ForeColor = System.Drawing.Color.OrangeRed;
                 }));

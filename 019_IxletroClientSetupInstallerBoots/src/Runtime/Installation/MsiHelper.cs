@@ -5,6 +5,8 @@ using Microsoft.Deployment.WindowsInstaller;
 
 namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.Installation
 {
+    using Installer = Microsoft.Deployment.WindowsInstaller.Installer;
+
     public class MsiHelper
     {
         public const string RapidPadProductCode = "{F8AF82F9-BEA2-4BDE-9AE2-7737CD05E55F}";

@@ -1,0 +1,8 @@
+using System;
+
+namespace Ixletro.Client.Setup.Bootstrapper.Utilities
+{
+    public class DownloadCompletedEventArgs : EventArgs
+    {
+    }
+}
