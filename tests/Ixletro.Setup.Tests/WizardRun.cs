@@ -93,8 +93,7 @@ namespace Ixletro.Setup.Tests
         {
             for (var waited = 0; ; waited++)
             {
-                var others = Process.GetProcesses().Where(p => WatchedApps.Contains(p.ProcessName.ToLowerInvariant())
-                    && _started.All(s => s.Id != p.Id)).ToList();
+                var others = WatchedApps.SelectMany(Process.GetProcessesByName).Where(p => _started.All(s => s.Id != p.Id)).ToList();
                 if (others.Count == 0)
                     return;
                 Assert.True(waited < 600, "Other processes named " + string.Join(", ", others.Select(p => p.ProcessName)) + " keep running.");

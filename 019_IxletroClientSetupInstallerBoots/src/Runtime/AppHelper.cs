@@ -79,7 +79,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime
         {
             // Returns the first match only; names are compared case-insensitively and without the
             // ".exe" extension.
-            foreach (var process in Process.GetProcesses())
+            foreach (var process in Process.GetProcessesByName(processName))
             {
                 if (process.ProcessName.Equals(processName, StringComparison.InvariantCultureIgnoreCase))
                     return process;

@@ -24,13 +24,14 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
             // InitializeComponent has run.
             _diagnosticPackageHandler.StatusChanged += DiagnosticPackageHandlerOnStatusChanged;
             InitializeComponent();
-            // UpdateForm may start sending at once when diagnostics are allowed, so the send
-            // thread can begin before the transparency fix below is applied.
-            UpdateForm();
 
             FixControlTransparency(lblHelpUs);
             FixControlTransparency(lblUhOh);
             FixControlTransparency(lblSendStatus);
+
+            // UpdateForm may start sending at once when diagnostics are allowed; the send thread
+            // invokes on this control, whose window the transparency fix above has created.
+            UpdateForm();
         }
 
         /// <summary>
