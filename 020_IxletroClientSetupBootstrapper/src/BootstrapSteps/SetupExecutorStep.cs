@@ -24,6 +24,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.BootstrapSteps
 
                 var process = new Process { StartInfo = new ProcessStartInfo(setupPath) };
                 process.Start();
+                UpdateProgress(100);
 
                 return true;
             }

@@ -17,7 +17,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.Utilities
                 {
                     _tempPath = Path.Combine(
                         Path.GetTempPath(),
-                        string.Format("RapidPad\\Setup\\{0}", Guid.NewGuid()));
+                        "RapidPad", "Setup", Guid.NewGuid().ToString());
 
                     Directory.CreateDirectory(_tempPath);
                 }
