@@ -33,6 +33,9 @@ namespace Ixletro.Setup.Tests
             try
             {
                 var run = Run(StepFactory.Get());
+                var log = Path.Combine(home, ".config", "RapidPad", "Logs", "RapidPad.log");
+                for (var waited = 0; waited < 300 && (wizard == null || !File.Exists(log)); waited++, Thread.Sleep(100))
+                    wizard = wizard ?? System.Diagnostics.Process.GetProcesses().FirstOrDefault(p => CommandLine(p.Id).Contains(SetupFolder + "/RapidPadSetup.exe"));
 
                 Assert.False(run.Runner.HasError, run.Runner.ErrorMessage);
                 Assert.Equal(new[] { "Unpackaging setup files...", "Launching RapidPad Setup..." }, run.Statuses);
@@ -44,10 +47,6 @@ namespace Ixletro.Setup.Tests
                 Assert.Equal(File.ReadAllBytes(Path.Combine(program, "Ixletro.Client.Core.dll")),
                     File.ReadAllBytes(Path.Combine(SetupFolder, "Ixletro.Client.Core.dll")));
                 Assert.True(File.Exists(Path.Combine(SetupFolder, "RapidPadSetup.exe.config")));
-
-                var log = Path.Combine(home, ".config", "RapidPad", "Logs", "RapidPad.log");
-                for (var waited = 0; waited < 300 && (wizard == null || !File.Exists(log)); waited++, Thread.Sleep(100))
-                    wizard = wizard ?? System.Diagnostics.Process.GetProcesses().FirstOrDefault(p => CommandLine(p.Id).Contains(SetupFolder + "/RapidPadSetup.exe"));
                 Assert.NotNull(wizard);
                 Assert.True(File.Exists(log), "The wizard wrote no log.");
             }

@@ -84,7 +84,7 @@ namespace Ixletro.Setup.Tests
             using (var run = new WizardRun())
             {
                 // The Revit helper lists an installed Revit, so this is an update.
-                File.Copy(run.TestProgram, Path.Combine(run.ProgramFolder, "Ixletro.Client.Setup.Revit.exe"));
+                File.Copy(run.TestProgram, Path.Combine(run.ProgramFolder, "Ixletro.Client.Setup.Revit.exe"), true);
                 run.WaitForNoOtherApps();
                 run.StartApp("revit");
 
