@@ -24,13 +24,14 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
             // InitializeComponent has run.
             _diagnosticPackageHandler.StatusChanged += DiagnosticPackageHandlerOnStatusChanged;
             InitializeComponent();
-            // UpdateForm may start sending at once when diagnostics are allowed, so the send
-            // thread can begin before the transparency fix below is applied.
-            UpdateForm();
 
             FixControlTransparency(lblHelpUs);
             FixControlTransparency(lblUhOh);
             FixControlTransparency(lblSendStatus);
+
+            // UpdateForm may start sending at once when diagnostics are allowed; the send thread
+            // invokes on this control, whose window the transparency fix above has created.
+            UpdateForm();
         }
 
         /// <summary>
@@ -113,7 +114,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
                 // the UI thread.
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    lblHelpUs.Visible = false;
+                    lblHelpUs.Visible = true;
                     lblSendStatus.Visible = false;
                     sendProgress.Visible = false;
                     btnExit.Visible = true;
@@ -130,6 +131,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
                 // again.
                 this.Invoke(new MethodInvoker(() =>
                 {
+                    lblHelpUs.Visible = true;
                     lblHelpUs.Text = "Diagnostics report could not be sent. Please contact RapidPad support at support@vendor.example.";
                     lblHelpUs.ForeColor = System.Drawing.Color.OrangeRed;
                 }));
