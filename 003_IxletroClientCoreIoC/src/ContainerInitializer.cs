@@ -12,6 +12,14 @@ namespace Ixletro.Client.Core.IoC
         }
 
         /// <summary>
+        /// Lets a module run an Include on the builder it is given.
+        /// </summary>
+        public ContainerInitializer(ContainerBuilder builder)
+        {
+            this.Builder = builder;
+        }
+
+        /// <summary>
         /// Call after every Include; later registrations on Builder never reach the container given
         /// to the locator.
         /// </summary>

@@ -1,11 +1,6 @@
 using System;
 using Autofac;
-using Ixletro.Client.BootLoader.Core.Contracts;
-using Ixletro.Client.BootLoader.Core.Contracts.Communication;
-using Ixletro.Client.BootLoader.Core.Contracts.Commands;
-using Ixletro.Client.BootLoader.Revit.Core.Contracts;
 using Ixletro.Client.Core.IoC;
-using Ixletro.Client.AutoCAD.Model;
 
 namespace Ixletro.Client.BootLoader.Revit.Core.IoC {
 
@@ -25,11 +20,7 @@ namespace Ixletro.Client.BootLoader.Revit.Core.IoC {
         protected override void Load(ContainerBuilder builder) {
             base.Load(builder);
 
-            builder.RegisterType(_messageWriterType).As<IMessageWriter>();
-            builder.RegisterType(_revitCommandExecutorType).As<IRevitCommandExecutor>();
-            builder.RegisterType<RevitCommandHandler>().As<ICommandHandler<RevitCommand>>().As<ICommandHandler>();
-            builder.RegisterType<RevitPluginSettingsFactory>().As<IPluginSettingsFactory>();
-            builder.RegisterType<RevitConfigurationController>().As<IConfigurationController>();
+            new ContainerInitializer(builder).IncludeRevit(_revitCommandExecutorType, _messageWriterType);
         }
 
     }
