@@ -57,7 +57,7 @@ namespace Ixletro.AutoCAD.Tests
             info.EnvironmentVariables["HOME"] = Profile;
             info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Profile, ".config");
             var root = Bin;
-            while (!File.Exists(Path.Combine(root, "Ixletro.sln")))
+            while (!File.Exists(Path.Combine(root, "Ixletro.slnx")))
                 root = Path.GetDirectoryName(root);
             info.EnvironmentVariables["PATH"] = Path.Combine(root, "stubs", "xdg-open") + ":" + info.EnvironmentVariables["PATH"];
             var standIn = new StandIn(Process.Start(info));
