@@ -43,6 +43,11 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
                     throw new ServiceNotAvailableException("inside IpcChannelWrapper", remotingException);
                 }                
             }
+            catch (System.Reflection.TargetInvocationException invocationException) when (invocationException.InnerException is InvalidOperationException)
+            {
+                // Mono's IpcChannel reports a port that another process already serves this way.
+                throw new CommunicationPortNumberException();
+            }
         }
 
         public TService RegisterClientChannel<TService>(string url, int portNumber = 0, bool ensureSecurity = false)

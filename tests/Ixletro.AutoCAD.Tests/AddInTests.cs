@@ -75,6 +75,30 @@ namespace Ixletro.AutoCAD.Tests
         }
 
         [Fact]
+        public void SecondAutoCadServesOnTheNextPortAndBothRunTheAppsCommands()
+        {
+            using (var session = new Session())
+            {
+                var app = session.StartApp();
+                app.WaitFor("RapidPad is running.");
+                var first = session.StartAutoCad("2011");
+                first.WaitFor("Connected to RapidPad...\n");
+                var second = session.StartAutoCad("2011");
+                second.WaitFor("Connected to RapidPad...\n");
+                AssertInOrder(app.Output, "RegisterInstance port 9091, ", "RegisterInstance port 9092, ");
+
+                app.Type("setvar USERS1 both");
+                app.Type("getvar USERS1");
+                first.WaitFor("USERS1 = both");
+                second.WaitFor("USERS1 = both");
+                first.End();
+                second.End();
+                app.WaitFor("UnregisterInstance ", 2);
+                app.End();
+            }
+        }
+
+        [Fact]
         public void LostLinkRefusesWindowsAndIsRegainedWhenTheAppStartsAgain()
         {
             using (var session = new Session())
