@@ -5,7 +5,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Ixletro.Client.AutoCAD.Core.Contracts.AutoCAD;
 using Ixletro.Client.BootLoader.Core;
 using Ixletro.Client.BootLoader.Core.ErrorHandling;
-using Ixletro.Client.Core.Configuration;
 using Action = Ixletro.Client.BootLoader.Core.Action;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
@@ -90,8 +89,9 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 			// point.
 			if (_executeCommandMethod == null)
 			{
-				var configurationFactory = new ProgramFilesConfigurationFactory();
-				if (configurationFactory.IsOperationSystem64Bit())
+				// The export follows the host process: a 32-bit AutoCAD on a 64-bit system has
+				// only the 32-bit one.
+				if (Environment.Is64BitProcess)
 					_executeCommandMethod = acedPostCommand64;
 				else
 					_executeCommandMethod = acedPostCommand32;

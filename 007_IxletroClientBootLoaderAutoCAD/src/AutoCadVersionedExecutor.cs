@@ -4,7 +4,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Internal;
 using Ixletro.Client.AutoCAD.Core.Contracts.AutoCAD;
-using Ixletro.Client.Core.Configuration;
 using AppServices = Autodesk.AutoCAD.ApplicationServices;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
@@ -55,8 +54,9 @@ namespace Ixletro.Client.BootLoader.AutoCAD
             // process.
             if (_executeCommandMethod == null)
             {
-                var programFilesService = new ProgramFilesConfigurationFactory();
-                if (programFilesService.IsOperationSystem64Bit())
+                // The export follows the host process: a 32-bit AutoCAD on a 64-bit system has
+                // only the 32-bit one.
+                if (System.Environment.Is64BitProcess)
                 {
                     _executeCommandMethod = acedPostCommand64;
                 }

@@ -34,7 +34,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 _instance = RapidPadServiceLocator.Instance.Resolve<IIxletroPluginInstance>();
                 _instance.Initialize();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.DefaultLogger.Error("Exception while initializing AutoCAD Plugin.", e);
             }

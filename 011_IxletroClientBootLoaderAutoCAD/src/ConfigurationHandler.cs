@@ -416,8 +416,8 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 rr3.ElementID = "ID_RP_ROW_ABOUT";
                 panel2.Items.Add(rr3);
                 var rr4 = new RibbonRow(panel2);
-                rr4.Id = "ID_RP_ROW_ABOUT";
-                rr4.ElementID = "ID_RP_ROW_ABOUT";
+                rr4.Id = "ID_RP_ROW_HELP";
+                rr4.ElementID = "ID_RP_ROW_HELP";
                 panel2.Items.Add(rr4);
 
                 // add buttons to each row, set properties
@@ -498,14 +498,14 @@ namespace Ixletro.Client.BootLoader.AutoCAD
             string configDirectory = GetImagesPath();
 
             //Write the image file
-            Resources.RP16_About.Save(Path.Combine(configDirectory, "RP16_About.png"), ImageFormat.Png);
-            Resources.RP16_Settings.Save(Path.Combine(configDirectory, "RP16_Settings.png"), ImageFormat.Png);
-            Resources.RP16_Commands.Save(Path.Combine(configDirectory, "RP16_Commands.png"), ImageFormat.Png);
-            Resources.RP16_Help.Save(Path.Combine(configDirectory, "RP16_Help.png"), ImageFormat.Png);
-            Resources.RP32_About.Save(Path.Combine(configDirectory, "RP32_About.png"), ImageFormat.Png);
-            Resources.RP32_Settings.Save(Path.Combine(configDirectory, "RP32_Settings.png"), ImageFormat.Png);
-            Resources.RP32_Commands.Save(Path.Combine(configDirectory, "RP32_Commands.png"), ImageFormat.Png);
-            Resources.RP32_Help.Save(Path.Combine(configDirectory, "RP32_Help.png"), ImageFormat.Png);
+            using (var image = Resources.RP16_About) image.Save(Path.Combine(configDirectory, "RP16_About.png"), ImageFormat.Png);
+            using (var image = Resources.RP16_Settings) image.Save(Path.Combine(configDirectory, "RP16_Settings.png"), ImageFormat.Png);
+            using (var image = Resources.RP16_Commands) image.Save(Path.Combine(configDirectory, "RP16_Commands.png"), ImageFormat.Png);
+            using (var image = Resources.RP16_Help) image.Save(Path.Combine(configDirectory, "RP16_Help.png"), ImageFormat.Png);
+            using (var image = Resources.RP32_About) image.Save(Path.Combine(configDirectory, "RP32_About.png"), ImageFormat.Png);
+            using (var image = Resources.RP32_Settings) image.Save(Path.Combine(configDirectory, "RP32_Settings.png"), ImageFormat.Png);
+            using (var image = Resources.RP32_Commands) image.Save(Path.Combine(configDirectory, "RP32_Commands.png"), ImageFormat.Png);
+            using (var image = Resources.RP32_Help) image.Save(Path.Combine(configDirectory, "RP32_Help.png"), ImageFormat.Png);
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 string json = JsonConvert.SerializeObject(configFile);
                 File.WriteAllText(fileLocation, json);
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // Failures are only logged. If writing fails partway, the old file may already be
                 // gone.

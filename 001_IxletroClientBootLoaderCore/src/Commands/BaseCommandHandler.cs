@@ -22,6 +22,9 @@ namespace Ixletro.Client.BootLoader.Core.Commands
 
 	    public void Initialize()
         {
+            // The worker is shared too: a second handler of the same type starts no other one.
+            if (_thread != null)
+                return;
 		    _isRunning = true;
             _thread = new Thread(QueueThreadStart) {Name = "AutoCAD Command Executor", IsBackground = true};
             _thread.Start();

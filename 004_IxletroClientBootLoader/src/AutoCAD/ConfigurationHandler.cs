@@ -383,8 +383,8 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					panel2.Items.Add(aboutRow);
 					// ROW 3 - HELP
 					var helpRow = new RibbonRow(panel2);
-					helpRow.Id = "ID_RP_ROW_ABOUT";
-					helpRow.ElementID = "ID_RP_ROW_ABOUT";
+					helpRow.Id = "ID_RP_ROW_HELP";
+					helpRow.ElementID = "ID_RP_ROW_HELP";
 					panel2.Items.Add(helpRow);
 
 					var settingsButton = new Autodesk.AutoCAD.Customization.RibbonCommandButton(settingsRow)
@@ -455,14 +455,14 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 		private void WriteImages()
 		{
 			var path = GetImagesPath();
-			Resources.RP16_About.Save(Path.Combine(path, "RP16_About.png"), ImageFormat.Png);
-			Resources.RP16_Settings.Save(Path.Combine(path, "RP16_Settings.png"), ImageFormat.Png);
-			Resources.RP16_Commands.Save(Path.Combine(path, "RP16_Commands.png"), ImageFormat.Png);
-			Resources.RP16_Help.Save(Path.Combine(path, "RP16_Help.png"), ImageFormat.Png);
-			Resources.RP32_About.Save(Path.Combine(path, "RP32_About.png"), ImageFormat.Png);
-			Resources.RP32_Settings.Save(Path.Combine(path, "RP32_Settings.png"), ImageFormat.Png);
-			Resources.RP32_Commands.Save(Path.Combine(path, "RP32_Commands.png"), ImageFormat.Png);
-			Resources.RP32_Help.Save(Path.Combine(path, "RP32_Help.png"), ImageFormat.Png);
+			using (var image = Resources.RP16_About) image.Save(Path.Combine(path, "RP16_About.png"), ImageFormat.Png);
+			using (var image = Resources.RP16_Settings) image.Save(Path.Combine(path, "RP16_Settings.png"), ImageFormat.Png);
+			using (var image = Resources.RP16_Commands) image.Save(Path.Combine(path, "RP16_Commands.png"), ImageFormat.Png);
+			using (var image = Resources.RP16_Help) image.Save(Path.Combine(path, "RP16_Help.png"), ImageFormat.Png);
+			using (var image = Resources.RP32_About) image.Save(Path.Combine(path, "RP32_About.png"), ImageFormat.Png);
+			using (var image = Resources.RP32_Settings) image.Save(Path.Combine(path, "RP32_Settings.png"), ImageFormat.Png);
+			using (var image = Resources.RP32_Commands) image.Save(Path.Combine(path, "RP32_Commands.png"), ImageFormat.Png);
+			using (var image = Resources.RP32_Help) image.Save(Path.Combine(path, "RP32_Help.png"), ImageFormat.Png);
 		}
 
 		private void ExecuteCuiCommand(bool load, string customizationName)

@@ -38,7 +38,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 _instance = RapidPadServiceLocator.Instance.Resolve<IIxletroPluginInstance>();
                 _instance.Initialize();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // The error is logged rather than rethrown so the host keeps running even when the
                 // add-in fails to load.

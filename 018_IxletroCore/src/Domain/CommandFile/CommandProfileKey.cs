@@ -17,7 +17,7 @@ namespace Ixletro.Core.Domain.CommandFile {
 
         public override string ToString() => $"ProfileKey-({Id}):({Tag})";
 
-        public override bool Equals(object obj) => _hashCode == obj.GetHashCode();
+        public override bool Equals(object obj) => obj is CommandProfileKey key && Id == key.Id && Tag == key.Tag;
 
         public override int GetHashCode() => _hashCode;
     }
