@@ -14,7 +14,7 @@ namespace Ixletro.Client.Configuration.AutoCAD
 	public class RevitInstallationHandler
 	{
 		/// <summary>
-		/// 15 seconds, after which waiting stops even if the helper is still running.
+		/// 15 seconds, after which a helper that is still running is stopped.
 		/// </summary>
 		private static readonly int ProcessWaitTimeoutInMillseconds = 15000;
 		private readonly RevitProcessHelper _revitProcessHelper;
@@ -63,10 +63,14 @@ namespace Ixletro.Client.Configuration.AutoCAD
 					Arguments = arguments
 				};
 
-				// The process is not disposed and ExitCode is read even if the wait timed out.
-				var process = new Process { StartInfo = processInfo };
+				using var process = new Process { StartInfo = processInfo };
 				process.Start();
-				process.WaitForExit(ProcessWaitTimeoutInMillseconds);
+				if (!process.WaitForExit(ProcessWaitTimeoutInMillseconds))
+				{
+					_logger.Error("Revit helper process did not exit in time and is stopped.");
+					process.Kill();
+					return RevitProcessOutput.Empty;
+				}
 
 				if (process.ExitCode != 0)
 				{

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Autofac;
 using Ixletro.Client.Configuration.AutoCAD;
@@ -150,6 +151,33 @@ namespace Ixletro.Registration.Tests
                 // A product without an add-in folder makes the helper exit with an error.
                 registry.AddRevit("2016", withAddInFolder: false);
                 Assert.Same(RevitProcessOutput.Empty, handler.GetRevitInstances());
+            }
+        }
+
+        [Fact]
+        public void RevitHandlerStopsAHelperThatTakesLongerThanItsWait()
+        {
+            using (var registry = new TestRegistry())
+            {
+                // Writing the manifest into a pipe that nobody reads keeps the helper waiting.
+                var manifest = Path.Combine(registry.AddRevit("2015"), RevitInstanceHelper.AddInFileName);
+                Directory.CreateDirectory(Path.GetDirectoryName(manifest));
+                Process.Start("mkfifo", "\"" + manifest + "\"").WaitForExit();
+
+                Assert.Same(RevitProcessOutput.Empty, TestRegistry.Container().Resolve<RevitInstallationHandler>().Install());
+                Assert.True(SpinWait.SpinUntil(() => !Directory.GetDirectories("/proc").Any(HelperRunsIn), 5000));
+            }
+        }
+
+        private static bool HelperRunsIn(string processFolder)
+        {
+            try
+            {
+                return File.ReadAllText(Path.Combine(processFolder, "cmdline")).Contains(RevitProcessHelper.ProcessFilename);
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
     }

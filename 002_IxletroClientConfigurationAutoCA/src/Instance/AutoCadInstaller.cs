@@ -73,7 +73,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
                 // Install never creates Applications. An instance without it is logged and
                 // skipped.
-                var applicationKey = instanceKey.OpenSubKey(ApplicationsKeyName, true);
+                using var applicationKey = instanceKey.OpenSubKey(ApplicationsKeyName, true);
                 if (applicationKey == null)
                 {
                     _logger.Error("Install was called on AutoCadInstaller, but the 'Applications' key could not be found for RegistryKey " + instance.RegistryKey);
@@ -166,6 +166,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                     }
                     
                     //Then delete the registry keys themselves.
+                    applicationKey.Close();
                     instanceKey.DeleteSubKey(ClientAppKeyName, true);
                 }
                 catch (Exception ex)
@@ -206,7 +207,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                     }
 
                     //Next check if there is a RapidPad SubKey.
-                    var ixletroKey = applicationKey.OpenSubKey(ClientAppKeyName, false);
+                    using var ixletroKey = applicationKey.OpenSubKey(ClientAppKeyName, false);
                     if (ixletroKey == null)
                     {
                         _logger.Error($"RapidPad SubKey does not exist at  {instance.RegistryKey}");

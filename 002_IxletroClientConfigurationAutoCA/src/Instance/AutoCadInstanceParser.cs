@@ -48,7 +48,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                 {
                     // OpenSubKey returns null if the key was removed after enumeration; such
                     // entries are skipped.
-                    var acadKey = autoCadRoot.OpenSubKey(acadVerKey);
+                    using var acadKey = autoCadRoot.OpenSubKey(acadVerKey);
                     if (acadKey == null)
                         continue;
 
@@ -62,7 +62,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                             || instance.IndexOf(":", System.StringComparison.InvariantCultureIgnoreCase) == -1)
                             continue;
 
-                        var instanceKey = acadKey.OpenSubKey(instance);
+                        using var instanceKey = acadKey.OpenSubKey(instance);
                         if (instanceKey == null)
                             continue;
 

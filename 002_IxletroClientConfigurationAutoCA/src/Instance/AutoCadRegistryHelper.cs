@@ -70,7 +70,9 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
             // disposes the returned key.
             foreach (var subkey in subkeys)
             {
+                var parentKey = instanceKey;
                 instanceKey = instanceKey.OpenSubKey(subkey, writable);
+                parentKey.Close();
                 if (instanceKey == null)
                 {
                     _logger.Error($"Trying to work up subKeys, ");

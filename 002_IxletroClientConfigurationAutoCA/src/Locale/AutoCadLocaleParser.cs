@@ -46,6 +46,8 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
 
         public void Parse(IList<AutoCadInstance> instances)
         {
+            GetLocales();
+
             foreach (var instance in instances)
             {
                 FindLocale(instance);
@@ -64,8 +66,9 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
             }
 
             int locale;
-            // Only the last two characters are parsed, e.g. "409" yields "09", which is 9.
-            if (!int.TryParse(localeID.Substring(localeID.Length - 2), out locale))
+            // Only the last two characters are parsed, as hex, e.g. "409" yields "09", which is 9,
+            // and "411" yields 0x11.
+            if (!int.TryParse(localeID.Substring(localeID.Length - 2), System.Globalization.NumberStyles.HexNumber, null, out locale))
             {
                 instance.Locale = _defaultLocale;
                 return;

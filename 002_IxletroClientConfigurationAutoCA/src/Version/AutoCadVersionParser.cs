@@ -13,6 +13,8 @@ namespace Ixletro.Client.Configuration.AutoCAD.Version
     {
         public void Parse(IList<AutoCadInstance> instances)
         {
+            GetVersions();
+
             foreach (var instance in instances)
             {
                 ParseInternal(instance);

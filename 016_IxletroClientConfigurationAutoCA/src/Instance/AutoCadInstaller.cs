@@ -107,6 +107,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 				_logger.Info("Successfully installed AutoCAD support for registryKey " + instance.RegistryKey);
 
 				clientKey.Close();
+				applicationsKey.Close();
 			}
 		}
 
@@ -156,6 +157,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 						clientKey.DeleteValue(valueKey);
 					}
 
+					clientKey.Close();
 					autoCadRegistryKey.DeleteSubKey(ClientAppKeyName, true);
 				}
 				catch (Exception e)
@@ -192,7 +194,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 						continue;
 					}
 
-					var clientKey = autoCadRegistryKey.OpenSubKey(ClientAppKeyName);
+					using var clientKey = autoCadRegistryKey.OpenSubKey(ClientAppKeyName);
 
 					if (clientKey == null)
 					{

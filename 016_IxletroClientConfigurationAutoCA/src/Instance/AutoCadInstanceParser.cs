@@ -83,7 +83,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                 var subKeys = sa.GetSubKeyNames();
                 foreach (var subKey in subKeys)
                 {
-                    var subKeyParent = sa.OpenSubKey(subKey);
+                    using var subKeyParent = sa.OpenSubKey(subKey);
 
                     if (subKeyParent == null)
                         continue;
@@ -102,7 +102,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                         {
                             continue;
                         }
-                        var openSubKeyChild = subKeyParent.OpenSubKey(childSubKey);
+                        using var openSubKeyChild = subKeyParent.OpenSubKey(childSubKey);
 
                         if (openSubKeyChild == null)
                             continue;

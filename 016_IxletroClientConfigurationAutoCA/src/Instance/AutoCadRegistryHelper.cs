@@ -84,8 +84,10 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
 			foreach (var subKeyName in subSubKeyPaths)
 			{
-				// Each step replaces the key without closing the previous one.
+				// Each step replaces the key and closes the one it was opened from.
+				var parentKey = registryBaseKey;
 				registryBaseKey = registryBaseKey.OpenSubKey(subKeyName, writable);
+				parentKey.Close();
 
 				if (registryBaseKey == null)
 				{
