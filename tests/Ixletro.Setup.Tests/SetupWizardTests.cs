@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Ixletro.Client.Setup.Bootstrapper.Utilities;
 using Ixletro.Client.Setup.Installer.Bootstrapper.Forms;
 using Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.Installation;
+using Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.Progress;
 using Xunit;
 using static Ixletro.Setup.Tests.WizardRun;
 
@@ -98,6 +99,23 @@ namespace Ixletro.Setup.Tests
         }
 
         [Fact]
+        public void AWorkersPromptRunsOnTheThreadThatCreatedTheDispatcher()
+        {
+            UiDispatcher dispatcher = null;
+            var created = new ManualResetEvent(false);
+            var ui = new Thread(() => { dispatcher = new UiDispatcher(); created.Set(); Application.Run(); }) { IsBackground = true };
+            ui.Start();
+            created.WaitOne();
+            Thread ranOn = null;
+
+            var worker = new Thread(() => dispatcher.RunOnUiThread(() => { ranOn = Thread.CurrentThread; Application.ExitThread(); }));
+            worker.Start();
+
+            Assert.True(worker.Join(10000));
+            Assert.Same(ui, ranOn);
+        }
+
+        [Fact]
         public void FailuresShowTheErrorViewThatSendsTheLogs()
         {
             using (var run = new WizardRun())
@@ -127,7 +145,7 @@ namespace Ixletro.Setup.Tests
                     Assert.True(File.Exists(Path.Combine(received, "diagnostics-2.zip")));
 
                     run.Domain = "http://localhost:" + FreePort();
-                    run.Drive(0, "btnInstall: Install", "click:btnInstall", "lblHelpUs: Diagnostics report could not be sent", "close");
+                    run.Drive(UserExit, "btnInstall: Install", "click:btnInstall", "lblHelpUs: Diagnostics report could not be sent", "click:btnExit");
                 }
                 finally
                 {

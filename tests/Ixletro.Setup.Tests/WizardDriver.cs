@@ -17,7 +17,7 @@ namespace Ixletro.Setup.Tests
     ///   /getinstances   the Revit helper, listing one installed, supported Revit;
     ///   drive STEP...   sets registry values (reg=HIVE\KEY[|NAME|VALUE]), starts the wizard through
     ///                   its entry point and plays the user: a step waits for a text to be shown,
-    ///                   or does click:CONTROL, answer:BUTTON (of the message box) or close.
+    ///                   or does click:CONTROL (a shown button), answer:BUTTON (of the message box) or close.
     ///                   Prints each view, control text and message box as it appears.
     /// </summary>
     public static class WizardDriver
@@ -68,7 +68,7 @@ namespace Ixletro.Setup.Tests
             foreach (var step in steps.Where(step => !step.StartsWith("reg=")))
             {
                 if (step.StartsWith("click:"))
-                    form.Invoke(new MethodInvoker(((Button) form.Controls.Find(step.Substring(6), true).Single()).PerformClick));
+                    form.Invoke(new MethodInvoker(() => Click((Button) form.Controls.Find(step.Substring(6), true).Single())));
                 else if (step.StartsWith("answer:"))
                     _lastMessageBox.Invoke(new MethodInvoker(_lastMessageBox.Controls.OfType<Button>().Single(b => b.Text == step.Substring(7)).PerformClick));
                 else if (step == "close")
@@ -79,6 +79,20 @@ namespace Ixletro.Setup.Tests
 
             ui.Join();
             return 0;
+        }
+
+        /// <summary>
+        /// The user can click a button only while it is shown.
+        /// </summary>
+        private static void Click(Button button)
+        {
+            if (!button.Visible)
+            {
+                Print("hidden: " + button.Name);
+                Environment.Exit(3);
+            }
+
+            button.PerformClick();
         }
 
         private static void SetRegistryValue(string[] parts)

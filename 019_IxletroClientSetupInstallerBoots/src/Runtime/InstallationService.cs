@@ -170,7 +170,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime
             var arguments = "\"" + progDataFolder + "\" /grant BUILTIN\\Users:(OI)(CI)(M,W,D)";
 
             _logger.Info("Running ICACLS process with arguments " + arguments);
-            var process = new Process
+            using var process = new Process
             {
                 StartInfo = new ProcessStartInfo("icacls")
                 {

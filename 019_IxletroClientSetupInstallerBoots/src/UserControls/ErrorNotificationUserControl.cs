@@ -127,11 +127,13 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
             catch (Exception ex)
             {
                 _logger.Error("Exception occured while trying to send diagnostic information", ex);
-                // On failure the exit button stays hidden, since only the success path shows it
-                // again.
+                // As on success, the progress gives way to the message and the exit button.
                 this.Invoke(new MethodInvoker(() =>
                 {
                     lblHelpUs.Visible = true;
+                    lblSendStatus.Visible = false;
+                    sendProgress.Visible = false;
+                    btnExit.Visible = true;
                     lblHelpUs.Text = "Diagnostics report could not be sent. Please contact RapidPad support at support@vendor.example.";
                     lblHelpUs.ForeColor = System.Drawing.Color.OrangeRed;
                 }));

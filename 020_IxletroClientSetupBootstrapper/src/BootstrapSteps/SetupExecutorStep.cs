@@ -22,7 +22,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.BootstrapSteps
                 if (!File.Exists(setupPath))
                     throw new Exception("'RapidPadSetup.exe' was not found in execution step.");
 
-                var process = new Process { StartInfo = new ProcessStartInfo(setupPath) };
+                using var process = new Process { StartInfo = new ProcessStartInfo(setupPath) };
                 process.Start();
                 UpdateProgress(100);
 

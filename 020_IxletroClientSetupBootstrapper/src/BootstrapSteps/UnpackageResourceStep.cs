@@ -25,7 +25,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.BootstrapSteps
                     // This matches anywhere in the name, not only at the end.
                     if (resource.Contains(".bootstrap"))
                     {
-                        var stream = assembly.GetManifestResourceStream(resource);
+                        using var stream = assembly.GetManifestResourceStream(resource);
                         if (stream != null)
                         {
                             // Only the last extension is dropped. For example, "A.b.bootstrap" is

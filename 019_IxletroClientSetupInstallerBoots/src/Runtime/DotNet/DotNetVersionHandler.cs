@@ -75,7 +75,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.DotNet
 
         private void DoInstall()
         {
-            var msInstaller = new Process
+            using var msInstaller = new Process
             {
                 StartInfo = new ProcessStartInfo(GetLocalInstallerPath())
                 {

@@ -9,6 +9,8 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.Progress
         public UiDispatcher()
         {
             _control = new Button();
+            // Its window ties the control to this thread; without one, no call is marshalled.
+            _control.CreateControl();
         }
 
         public void RunOnUiThread(Newtonsoft.Json.Serialization.Action action)
