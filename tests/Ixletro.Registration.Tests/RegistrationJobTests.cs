@@ -175,7 +175,7 @@ namespace Ixletro.Registration.Tests
             {
                 return File.ReadAllText(Path.Combine(processFolder, "cmdline")).Contains(RevitProcessHelper.ProcessFilename);
             }
-            catch (Exception)
+            catch (IOException)
             {
                 return false;
             }
