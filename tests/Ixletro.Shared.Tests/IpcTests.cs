@@ -63,6 +63,8 @@ namespace Ixletro.Shared.Tests
             Assert.Equal("LINE", command.Command);
             Assert.True(command.ClearCurrentCommand);
             Assert.False(server.IsInitialized());
+            // Mono's channel stops its connection threads without waiting for them to end.
+            System.Threading.Thread.Sleep(200);
             Assert.Throws<RemotingException>(() => client.Heartbeat());
             Assert.ThrowsAny<Exception>(() => server.GetInstanceId());
         }
