@@ -4,12 +4,12 @@ namespace Ixletro.Client.BootLoader.Core
 	{
         public static class Communication
         {
+            public const int ClientAppPortNumber = 9090;
+            public const string ClientAppIpcObjectName = "RapidPad_ClientAppRemoteObject.rem";
             /// <summary>
             /// Heartbeat replies differ by side, "Hi" from the app and "Hello" from a plugin
             /// instance, so one cannot pass for the other.
             /// </summary>
-            public const int ClientAppPortNumber = 9090;
-            public const string ClientAppIpcObjectName = "RapidPad_ClientAppRemoteObject.rem";
             public const string ClientAppHeartbeat = "Hi";
             public const string ClientAppIpcName = "RapidPadClientApp";
 

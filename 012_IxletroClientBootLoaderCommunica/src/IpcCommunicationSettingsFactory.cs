@@ -41,7 +41,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
             get { return typeof(Core.Contracts.RemoteObjects.IAutoCadPluginInstance); }
         }
 
-        public PluginCommunicationType CommunicaticationType
+        public PluginCommunicationType CommunicationType
         {
             get { return PluginCommunicationType.Ipc; }
         }

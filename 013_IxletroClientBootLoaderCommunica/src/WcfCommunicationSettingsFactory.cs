@@ -25,6 +25,6 @@ namespace Ixletro.Client.BootLoader.Communication.Modern
         /// <summary>
         /// Tells callers which transport these types belong to, so registrations can record it.
         /// </summary>
-        public PluginCommunicationType CommunicaticationType => PluginCommunicationType.Wcf;
+        public PluginCommunicationType CommunicationType => PluginCommunicationType.Wcf;
     }
 }

@@ -117,7 +117,7 @@ namespace Ixletro.Client.BootLoader.Core.Communication
                 // Sends the port, window handle, instance id, host type and channel type for this
                 // session.
                 _clientAppClientProxy.RegisterInstance(_instanceServer.GetPortNumber(), handle, instanceId,
-                    _pluginSettingsFactory.Type, _communicationSettingsFactory.CommunicaticationType);
+                    _pluginSettingsFactory.Type, _communicationSettingsFactory.CommunicationType);
 
                 // The connection counts only once the app answers with the expected heartbeat.
                 bool result = PingClientAppHeartbeat();

@@ -34,7 +34,7 @@ namespace Ixletro.Client.BootLoader.Core.IoC
             builder.RegisterType<BaseWebLinkHelper>().As<IWebLinkHelper>();
             builder.RegisterType<WebsiteDomainFactory>().As<IWebsiteDomainFactory>();
             builder.RegisterType<UserNotificationHelper>().As<IUserNotificationHelper>();
-            builder.RegisterType<Synchronication.DefaultSynchronizationContext>().As<ISynchronization>();
+            builder.RegisterType<Synchronization.DefaultSynchronizationContext>().As<ISynchronization>();
             builder.RegisterType<ErrorHandler>().As<IErrorHandler>();
 
             return initializer;

@@ -17,8 +17,8 @@ namespace Ixletro.Client.BootLoader.Core.RemoteObjects
 	    /// </summary>
 	    public virtual void Execute(AutoCadCommand command)
 	    {
-		    var commandHelper = RapidPadServiceLocator.Instance.Resolve<ICommandHandler<AutoCadCommand>>();
-		    commandHelper.QueueCommand(command);
+		    var commandHandler = RapidPadServiceLocator.Instance.Resolve<ICommandHandler<AutoCadCommand>>();
+		    commandHandler.QueueCommand(command);
 	    }
 
 	    public virtual string Heartbeat()

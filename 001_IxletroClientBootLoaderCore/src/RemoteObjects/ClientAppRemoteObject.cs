@@ -33,13 +33,13 @@ namespace Ixletro.Client.BootLoader.Core.RemoteObjects
 	    public virtual void ShowSettingsWindow(IntPtr mainWindowHandle)
 	    {
 		    var windowProxy = RapidPadServiceLocator.Instance.Resolve<IWindowProxy>();
-                windowProxy.ShowSettingsWindow(mainWindowHandle);
+            windowProxy.ShowSettingsWindow(mainWindowHandle);
 	    }
 
 	    public virtual void ShowAboutWindow(IntPtr mainWindowHandle)
 	    {
 		    var windowProxy = RapidPadServiceLocator.Instance.Resolve<IWindowProxy>();
-                windowProxy.ShowAboutWindow(mainWindowHandle);
+            windowProxy.ShowAboutWindow(mainWindowHandle);
 	    }
 
 	    public virtual void ShowCommandsWindow(IntPtr mainWindowHandle)

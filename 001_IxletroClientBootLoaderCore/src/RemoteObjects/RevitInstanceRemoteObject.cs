@@ -15,8 +15,8 @@ namespace Ixletro.Client.BootLoader.Core.RemoteObjects
     {
 	    public virtual void Execute(RevitCommand command)
 	    {
-		    var commandHelper = RapidPadServiceLocator.Instance.Resolve<ICommandHandler<RevitCommand>>();
-		    commandHelper.QueueCommand(command);
+		    var commandHandler = RapidPadServiceLocator.Instance.Resolve<ICommandHandler<RevitCommand>>();
+		    commandHandler.QueueCommand(command);
 	    }
 
 	    public virtual string Heartbeat()

@@ -17,6 +17,6 @@ namespace Ixletro.Client.BootLoader.Core.Contracts.Communication
 		/// <summary>
 		/// Sent to the companion app on registration, together with the host's command type.
 		/// </summary>
-		PluginCommunicationType CommunicaticationType { get; }
+		PluginCommunicationType CommunicationType { get; }
 	}
 }

@@ -5,7 +5,7 @@ namespace Ixletro.Client.BootLoader.Core.Contracts.Communication
     public interface IPluginSettingsFactory
     {
         /// <summary>
-        /// AutoCad selects the AutoCAD contract types; every other value selects the Revit ones.
+        /// CommandType.AutoCAD selects the AutoCAD contract types; every other value selects the Revit ones.
         /// </summary>
         CommandType Type { get; }
     }

@@ -1,4 +1,4 @@
-namespace Ixletro.Client.BootLoader.Core.Synchronication
+namespace Ixletro.Client.BootLoader.Core.Synchronization
 {
     using System.Threading;
     using System.Windows.Forms;
