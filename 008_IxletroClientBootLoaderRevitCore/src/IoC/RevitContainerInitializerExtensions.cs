@@ -15,11 +15,11 @@ namespace Ixletro.Client.BootLoader.Revit.Core.IoC {
         /// Both Type arguments must implement their service interface, or Autofac rejects the
         /// registration.
         /// </summary>
-        public static ContainerInitializer IncludeRevit(this ContainerInitializer initializer, Type revitCommandExecutor, Type messageWriterType) {
+        public static ContainerInitializer IncludeRevit(this ContainerInitializer initializer, Type revitCommandExecutorType, Type messageWriterType) {
             var builder = initializer.Builder;
 
             builder.RegisterType(messageWriterType).As<IMessageWriter>();
-            builder.RegisterType(revitCommandExecutor).As<IRevitCommandExecutor>();
+            builder.RegisterType(revitCommandExecutorType).As<IRevitCommandExecutor>();
 
             // Exposed under both interfaces so it resolves by command type or among all handlers.
             builder.RegisterType<RevitCommandHandler>().As<ICommandHandler<RevitCommand>>().As<ICommandHandler>();
