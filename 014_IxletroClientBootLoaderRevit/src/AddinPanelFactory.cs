@@ -37,7 +37,7 @@ namespace Ixletro.Client.BootLoader.Revit
 
             // The commands button gets its own large slot; the other three share one stacked
             // column.
-            var commadnsButton = ribbonPanel.AddItem(commandsData) as PushButton;
+            var commandsButton = ribbonPanel.AddItem(commandsData) as PushButton;
             var items = ribbonPanel.AddStackedItems(settingsData, aboutData, helpData);
 
             // AddStackedItems returns the items in the order given, so indexes 0 to 2 are
@@ -48,7 +48,7 @@ namespace Ixletro.Client.BootLoader.Revit
 
             // Only the lone button uses a large image; stacked buttons show small images, so each
             // gets only the one it displays.
-            AddImages(commadnsButton, "Commands", null);
+            AddImages(commandsButton, "Commands", null);
             AddImages(settingsButton, null, "Settings");
             AddImages(aboutButton, null, "About");
             AddImages(helpButton, null, "Help");
