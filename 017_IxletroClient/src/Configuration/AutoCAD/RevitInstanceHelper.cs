@@ -46,12 +46,12 @@ namespace Ixletro.Client.Configuration.AutoCAD
             return instance;
         }
 
-        public void Install(RevitProduct revitInstance)
+        public void Install(RevitProduct product)
         {
-            var addInAssembly = GetAddInAssembly(revitInstance.Version);
+            var addInAssembly = GetAddInAssembly(product.Version);
             if (addInAssembly == null)
             {
-                _logger.Warn($"Detected unsupported Revit version {revitInstance.Version}");
+                _logger.Warn($"Detected unsupported Revit version {product.Version}");
                 return;
             }
 
@@ -62,10 +62,10 @@ namespace Ixletro.Client.Configuration.AutoCAD
 
             // The add-in folder may not exist yet on a fresh copy, and saving the manifest needs
             // it first.
-            if (!Directory.Exists(revitInstance.AllUsersAddInFolder))
-                Directory.CreateDirectory(revitInstance.AllUsersAddInFolder);
+            if (!Directory.Exists(product.AllUsersAddInFolder))
+                Directory.CreateDirectory(product.AllUsersAddInFolder);
 
-            var path = Path.Combine(revitInstance.AllUsersAddInFolder, AddInFileName);
+            var path = Path.Combine(product.AllUsersAddInFolder, AddInFileName);
             // Overwrites any manifest already at this path, so repeated installs leave one entry.
             manifest.SaveAs(path);
         }
@@ -96,11 +96,11 @@ namespace Ixletro.Client.Configuration.AutoCAD
             return Path.Combine(programPath, fileName);
         }
 
-        public void Uninstall(RevitProduct revitInstance)
+        public void Uninstall(RevitProduct product)
         {
             // Deletes only when present, so uninstalling a copy that never had the manifest is a
             // no-op.
-            var addInFile = Path.Combine(revitInstance.AllUsersAddInFolder, AddInFileName);
+            var addInFile = Path.Combine(product.AllUsersAddInFolder, AddInFileName);
             if (File.Exists(addInFile))
                 File.Delete(addInFile);
         }

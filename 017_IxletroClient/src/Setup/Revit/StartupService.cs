@@ -11,13 +11,13 @@ namespace Ixletro.Client.Setup.Revit
     public class StartupService
     {
         private readonly ArgumentHelper _argumentHelper;
-        private readonly RevitInstanceHelper _revitInstanceHandler;
+        private readonly RevitInstanceHelper _revitInstanceHelper;
         private readonly ILogger<StartupService> _logger;
 
-        public StartupService(ArgumentHelper argumentHelper, RevitInstanceHelper revitInstanceHandler, ILogger<StartupService> logger)
+        public StartupService(ArgumentHelper argumentHelper, RevitInstanceHelper revitInstanceHelper, ILogger<StartupService> logger)
         {
             _argumentHelper = argumentHelper;
-            _revitInstanceHandler = revitInstanceHandler;
+            _revitInstanceHelper = revitInstanceHelper;
             _logger = logger;
         }
 
@@ -35,15 +35,15 @@ namespace Ixletro.Client.Setup.Revit
                 // are only reported.
                 if(_argumentHelper.IsInstall())
                 {
-                    _revitInstanceHandler.Install(instance);
+                    _revitInstanceHelper.Install(instance);
                 }
                 else if(_argumentHelper.IsUninstall())
                 {
-                    _revitInstanceHandler.Uninstall(instance);
+                    _revitInstanceHelper.Uninstall(instance);
                 }
 
                 // Built after install or uninstall so the entry reflects the new manifest state.
-                output.Items.Add(_revitInstanceHandler.BuildInstance(instance));
+                output.Items.Add(_revitInstanceHelper.BuildInstance(instance));
             }
 
             SaveOutput(output);
