@@ -5,7 +5,6 @@ using Autodesk.AutoCAD.Runtime;
 using Ixletro.Client.AutoCAD.Core.Contracts.AutoCAD;
 using Ixletro.Client.BootLoader.Core.Contracts;
 using Ixletro.Client.BootLoader.Core.ErrorHandling;
-using Action = Ixletro.Client.BootLoader.Core.Action;
 using Document = Autodesk.AutoCAD.ApplicationServices.Document;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
@@ -86,11 +85,11 @@ namespace Ixletro.Client.BootLoader.AutoCAD
             _synchronization.Invoke(ExecuteInternalOnUiThread, new ExecutionContext(command, echo));
         }
 
-        private void ExecuteInternalOnUiThread(object msg)
+        private void ExecuteInternalOnUiThread(object state)
         {
             _errorHandler.Execute("IAutoCadExecutor.ExecuteInternalOnUiThread", () =>
             {
-                ExecutionContext context = msg as ExecutionContext;
+                ExecutionContext context = state as ExecutionContext;
                 // Anything other than an ExecutionContext is ignored without error.
                 if (context == null) return;
                 Document document = GetWorkingDocument();
@@ -113,7 +112,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
             if (db == null) return null;
             // The document is looked up from the working database, so commands go to the drawing
             // that is currently active.
-            return Application.DocumentManager.GetDocument(HostApplicationServices.WorkingDatabase);
+            return Application.DocumentManager.GetDocument(db);
         }
 
         /// <summary>

@@ -92,19 +92,19 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					{
 						// hacked from http://adndevblog.typepad.com/autocad/2012/05/autocad-2013-api-support-for-new-ribbon-user-interface.html since I do not see RapidPad's Ribbon Panel and I'm only able to reference "Add-ins" Ribbon Tab
 						bool helpReferenced = false;
-						RibbonControl ribbon = Autodesk.AutoCAD.Ribbon.RibbonServices.RibbonPaletteSet.RibbonControl;
+						RibbonControl ribbon = RibbonServices.RibbonPaletteSet.RibbonControl;
 						foreach (RibbonTab tab in ribbon.Tabs)
 						{
 							// Ribbon tab ids carry an "ACAD." prefix on the element id, for
 							// example "ACAD.RBN_00012112".
 							if (tab.Id != "ACAD.{0}".FormatWith(AddInTabElementId)) continue;
-							foreach (Autodesk.Windows.RibbonPanel panel in tab.Panels)
+							foreach (RibbonPanel panel in tab.Panels)
 							{
 								if (panel.Source.Id != RapidPadPanelSourceId) continue;
 								foreach (Autodesk.Windows.RibbonItem item in panel.Source.Items)
 								{
-									if (!(item is Autodesk.Windows.RibbonRowPanel)) continue;
-									Autodesk.Windows.RibbonRowPanel rowPanel = item as Autodesk.Windows.RibbonRowPanel;
+									if (!(item is RibbonRowPanel)) continue;
+									RibbonRowPanel rowPanel = item as RibbonRowPanel;
 									foreach (Autodesk.Windows.RibbonItem subitem in rowPanel.Items)
 									{
 										if (!(subitem is Autodesk.AutoCAD.Ribbon.RibbonCommandButton)) continue;
@@ -185,10 +185,10 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					// customization file; a null variable still yields just ".cuix".
 					var customizationName = AcadApplication.GetSystemVariable("MENUNAME")?.ToString() + ".cuix";
 					var customizationSection = new CustomizationSection(customizationName);
-					PartialCuiFileCollection coll = customizationSection.PartialCuiFiles;
+					PartialCuiFileCollection partialCuiFiles = customizationSection.PartialCuiFiles;
 					// The file is unloaded only when the main file lists it as a partial file, so
 					// unloading something not loaded is never attempted.
-					if (coll.Contains(expectedCustomizationName))
+					if (partialCuiFiles.Contains(expectedCustomizationName))
 					{
 						// Unloading goes by the menu group name, while loading goes by the full
 						// file path.
@@ -220,89 +220,89 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					// path.
 					WriteImages();
 
-					var m_customizationSection = new CustomizationSection();
+					var customizationSection = new CustomizationSection();
 
 					// Create a new menu group and assign it to the customization section.
 					// You can also create the menu group first and then add it to the customization
 					// section as long as the menu group file is made a PartialCuiFile item of the
 					// customization section.
-					m_customizationSection.MenuGroupName = MenuName;
+					customizationSection.MenuGroupName = MenuName;
 
 					// Populate the new menu group
-					MacroGroup m_macroGroup = new MacroGroup(
+					MacroGroup macroGroup = new MacroGroup(
 						   MenuName,
-						   m_customizationSection.MenuGroup
+						   customizationSection.MenuGroup
 						   );
 					// Image paths are absolute, so the saved file depends on the state folder
 					// staying where it is.
 					var imagesPath = GetImagesPath();
 					// Add a few menu macros
-					MenuMacro m_menuMacro1 =
+					MenuMacro settingsMacro =
 						new MenuMacro(
-							m_macroGroup,
+							macroGroup,
 							"Settings",
 							string.Format("^C^C{0}", "rpSettings"),
 							"ID_RP_SETTINGS");
 					// ElementID must match the id passed above; the ribbon buttons find their
 					// macro through MacroID = ElementID.
-					m_menuMacro1.ElementID = "ID_RP_SETTINGS";
-					m_menuMacro1.macro.SmallImage = Path.Combine(imagesPath, "RP16_Settings.png");
-					m_menuMacro1.macro.LargeImage = Path.Combine(imagesPath, "RP32_Settings.png");
-					MenuMacro m_menuMacro2 =
+					settingsMacro.ElementID = "ID_RP_SETTINGS";
+					settingsMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_Settings.png");
+					settingsMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_Settings.png");
+					MenuMacro aboutMacro =
 						new MenuMacro(
-							m_macroGroup,
+							macroGroup,
 							"About",
 							string.Format("^C^C{0}", "rpAbout"),
 							"ID_RP_ABOUT");
-					m_menuMacro2.ElementID = "ID_RP_ABOUT";
-					m_menuMacro2.macro.SmallImage = Path.Combine(imagesPath, "RP16_About.png");
-					m_menuMacro2.macro.LargeImage = Path.Combine(imagesPath, "RP32_About.png");
-					MenuMacro m_menuMacro3 =
+					aboutMacro.ElementID = "ID_RP_ABOUT";
+					aboutMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_About.png");
+					aboutMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_About.png");
+					MenuMacro commandsMacro =
 						new MenuMacro(
-							m_macroGroup,
+							macroGroup,
 							"Commands",
 							string.Format("^C^C{0}", "rpCommands"),
 							"ID_RP_COMMANDS");
-					m_menuMacro3.ElementID = "ID_RP_COMMANDS";
-					m_menuMacro3.macro.SmallImage = Path.Combine(imagesPath, "RP16_Commands.png");
-					m_menuMacro3.macro.LargeImage = Path.Combine(imagesPath, "RP32_Commands.png");
-					MenuMacro m_menuMacro4 =
+					commandsMacro.ElementID = "ID_RP_COMMANDS";
+					commandsMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_Commands.png");
+					commandsMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_Commands.png");
+					MenuMacro helpMacro =
 						new MenuMacro(
-							m_macroGroup,
+							macroGroup,
 							"Help",
 							string.Format("^C^C{0}", "rpHelp"),
 							"ID_RP_HELP");
-					m_menuMacro4.ElementID = "ID_RP_HELP";
-					m_menuMacro4.macro.SmallImage = Path.Combine(imagesPath, "RP16_Help.png");
-					m_menuMacro4.macro.LargeImage = Path.Combine(imagesPath, "RP32_Help.png");
+					helpMacro.ElementID = "ID_RP_HELP";
+					helpMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_Help.png");
+					helpMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_Help.png");
 
 					// Create a new pop menu and add the menu macros to the pop menu
-					var m_aliasArray = new StringCollection { "POP15" };
-					PopMenu m_popMenu = new PopMenu(
+					var aliases = new StringCollection { "POP15" };
+					PopMenu popMenu = new PopMenu(
 						  MenuName,
-						  m_aliasArray,
+						  aliases,
 						  "ID_RP_POPMENU",
-						  m_customizationSection.MenuGroup
+						  customizationSection.MenuGroup
 						  );
 
-					PopMenuItem m_popMenuItem1 = new PopMenuItem(
-						 m_menuMacro1, "Settings", m_popMenu, -1);
-					PopMenuItem m_popMenuItem2 = new PopMenuItem(
-						 m_menuMacro2, "About", m_popMenu, -1);
-					PopMenuItem m_popMenuItem3 = new PopMenuItem(
-						 m_menuMacro3, "Commands", m_popMenu, -1);
-					PopMenuItem m_popMenuItem4 = new PopMenuItem(
-						 m_menuMacro4, "Help", m_popMenu, -1);
+					PopMenuItem popSettings = new PopMenuItem(
+						 settingsMacro, "Settings", popMenu, -1);
+					PopMenuItem popAbout = new PopMenuItem(
+						 aboutMacro, "About", popMenu, -1);
+					PopMenuItem popCommands = new PopMenuItem(
+						 commandsMacro, "Commands", popMenu, -1);
+					PopMenuItem popHelp = new PopMenuItem(
+						 helpMacro, "Help", popMenu, -1);
 				
-					var ribbonRoot = m_customizationSection.MenuGroup.RibbonRoot;
-					var s = new Autodesk.AutoCAD.Customization.RibbonPanelSource(ribbonRoot)
+					var ribbonRoot = customizationSection.MenuGroup.RibbonRoot;
+					var panelSource = new Autodesk.AutoCAD.Customization.RibbonPanelSource(ribbonRoot)
 					{
 						Id = RapidPadPanelSourceId,
 						ElementID = RapidPadPanelSourceId,
 						Text = MenuName,
 						Name = MenuName
 					};
-					ribbonRoot.RibbonPanelSources.Add(s);
+					ribbonRoot.RibbonPanelSources.Add(panelSource);
 
 					// find any/all tabs called "Add-Ins" - there may be multiple after some uninstalls/installs and renaming
 					RibbonTabSource addinTab = null;
@@ -314,7 +314,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 								addinTab = tab;
 						}
 					}
-					// if no "Add-ins" tab create one with the speicific ID needed
+					// if no "Add-ins" tab create one with the specific ID needed
 					if (null == addinTab)
 					{
 						addinTab = new RibbonTabSource(ribbonRoot);
@@ -329,23 +329,23 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					RibbonPanelSourceReference panelRef = new RibbonPanelSourceReference(addinTab);
 					// The tab refers to the panel by its ElementID, so the two ids must stay
 					// equal.
-					panelRef.PanelId = s.ElementID;
+					panelRef.PanelId = panelSource.ElementID;
 					addinTab.Items.Add(panelRef);
 
 					// Layout: one row holds two row panels; the first has the small Commands
 					// button, the second stacks Settings, About and Help as large buttons.
-					var colourLine = new RibbonRow(s);
-					colourLine.Id = "ID_RP_ROW";
-					colourLine.ElementID = "ID_RP_ROW";
-					s.Items.Add(colourLine);
+					var row = new RibbonRow(panelSource);
+					row.Id = "ID_RP_ROW";
+					row.ElementID = "ID_RP_ROW";
+					panelSource.Items.Add(row);
 
-					var panel1 = new Autodesk.AutoCAD.Customization.RibbonRowPanel(colourLine)
+					var panel1 = new Autodesk.AutoCAD.Customization.RibbonRowPanel(row)
 					{
 						Id = RapidPadPanel1Id,
 						ElementID = RapidPadPanel1Id
 					};
 
-					colourLine.Items.Add(panel1);
+					row.Items.Add(panel1);
 
 					// ROW 1 - COMMANDS
 					var commandsRow = new RibbonRow(panel1);
@@ -353,23 +353,23 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					commandsRow.ElementID = "ID_RP_ROW_COMMANDS";
 					panel1.Items.Add(commandsRow);
 
-					var commands = new Autodesk.AutoCAD.Customization.RibbonCommandButton(commandsRow)
+					var commandsButton = new Autodesk.AutoCAD.Customization.RibbonCommandButton(commandsRow)
 					{
 						Text = "Commands",
-						MacroID = m_menuMacro3.ElementID,
+						MacroID = commandsMacro.ElementID,
 						ButtonStyle = RibbonButtonStyle.SmallWithText,
 						KeyTip = "Commands",
 						TooltipTitle = "RapidPad Commands"
 					};
-					commandsRow.Items.Add(commands);
+					commandsRow.Items.Add(commandsButton);
 
-					var panel2 = new Autodesk.AutoCAD.Customization.RibbonRowPanel(colourLine)
+					var panel2 = new Autodesk.AutoCAD.Customization.RibbonRowPanel(row)
 					{
 						Id = RapidPadPanel2Id,
 						ElementID = RapidPadPanel2Id
 					};
 
-					colourLine.Items.Add(panel2);
+					row.Items.Add(panel2);
 
 					// ROW 1 - SETTINGS
 					var settingsRow = new RibbonRow(panel2);
@@ -390,7 +390,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					var settingsButton = new Autodesk.AutoCAD.Customization.RibbonCommandButton(settingsRow)
 					{
 						Text = "Settings",
-						MacroID = m_menuMacro1.ElementID,
+						MacroID = settingsMacro.ElementID,
 						ButtonStyle = RibbonButtonStyle.LargeWithText,
 						KeyTip = "Settings",
 						TooltipTitle = "RapidPad Settings"
@@ -400,7 +400,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					var aboutButton = new Autodesk.AutoCAD.Customization.RibbonCommandButton(aboutRow)
 					{
 						Text = "About",
-						MacroID = m_menuMacro2.ElementID,
+						MacroID = aboutMacro.ElementID,
 						ButtonStyle = RibbonButtonStyle.LargeWithText,
 						KeyTip = "About",
 						TooltipTitle = "About RapidPad"
@@ -410,7 +410,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					var helpButton = new Autodesk.AutoCAD.Customization.RibbonCommandButton(helpRow)
 					{
 						Text = "Help",
-						MacroID = m_menuMacro4.ElementID,
+						MacroID = helpMacro.ElementID,
 						ButtonStyle = RibbonButtonStyle.LargeWithText,
 						KeyTip = "Help",
 						TooltipTitle = "Help",
@@ -420,7 +420,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 					var filename = GetCuiFilename();
 					// SaveAs overwrites any older file with the same name, so rebuilding picks up
 					// changes to the layout.
-					m_customizationSection.SaveAs(filename);
+					customizationSection.SaveAs(filename);
 				});
 		}
 
@@ -439,8 +439,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 			string statePath = _configurationStateHelper.GetStatePath();
 			// The version is part of the name, so each program version keeps its own file, for
 			// example "RapidPad_2017.cuix".
-			var result = Path.Combine(statePath, $"RapidPad_{_autoCadVersionInfo.Version}.cuix");
-			return result;
+			return Path.Combine(statePath, $"RapidPad_{_autoCadVersionInfo.Version}.cuix");
 		}
 
 		private string GetImagesPath()
@@ -471,9 +470,9 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 			var cmdecho = AcadApplication.GetSystemVariable("CMDECHO");
 			var filedia = AcadApplication.GetSystemVariable("FILEDIA");
 			// don't open file dialogs while the customization file is processed
-			_autoCadExecutor.Execute(("setvar FILEDIA 0 "), false);
+			_autoCadExecutor.Execute("setvar FILEDIA 0 ", false);
 			// don't show the CUI LOAD command in the C@L
-			_autoCadExecutor.Execute(("setvar CMDECHO 0 "), false);
+			_autoCadExecutor.Execute("setvar CMDECHO 0 ", false);
 			// perform load or unload
             var cuiCommand = load ? "cuiload" : "cuiunload";
 			// The name is put in quotes so paths with spaces reach the command as one argument;

@@ -2,7 +2,6 @@ using System;
 using Autodesk.AutoCAD.ApplicationServices.Core;
 using Ixletro.Client.BootLoader.Core.Contracts;
 using Ixletro.Client.BootLoader.Core.ErrorHandling;
-using Action = System.Action;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
 {

@@ -20,11 +20,10 @@ namespace Ixletro.Client.BootLoader.AutoCAD
         {
             try
             {
-                AppDomain currentDomain = AppDomain.CurrentDomain;
                 // Dependencies are loaded from the add-in's own folder, which the host does not
                 // search by default, so this has to be hooked before any type from those
                 // assemblies is touched.
-                currentDomain.AssemblyResolve += LoadFromSameFolder;
+                AppDomain.CurrentDomain.AssemblyResolve += LoadFromSameFolder;
 
                 var builder = new RapidPadContainerBuilder();
                 builder.RegisterModule(new PluginBaseModule(typeof(HandleDetector)));
@@ -62,8 +61,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
             string assemblyPath = Path.Combine(folderPath, new AssemblyName(args.Name).Name + ".dll");
             // Returning null lets the runtime carry on with its normal resolution failure.
             if (!File.Exists(assemblyPath)) return null;
-            Assembly assembly = Assembly.LoadFrom(assemblyPath);
-            return assembly;
+            return Assembly.LoadFrom(assemblyPath);
         }
     }
 }

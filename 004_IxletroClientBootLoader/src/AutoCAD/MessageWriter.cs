@@ -3,7 +3,6 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Ixletro.Client.BootLoader.Core.Contracts;
 using Ixletro.Client.BootLoader.Core.ErrorHandling;
-using Action = Ixletro.Client.BootLoader.Core.Action;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
 {

@@ -1,6 +1,5 @@
 using System.Drawing.Imaging;
 using Autodesk.AutoCAD.Runtime;
-using AcadApplication = Autodesk.AutoCAD.ApplicationServices.Application;
 using Ixletro.Client.Core.IoC;
 using Ixletro.Client.BootLoader.Core.Contracts;
 using Ixletro.Client.Core.Contracts.Services;
