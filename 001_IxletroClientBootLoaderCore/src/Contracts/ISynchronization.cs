@@ -8,7 +8,7 @@ namespace Ixletro.Client.BootLoader.Core.Contracts
         /// <summary>
         /// Runs the callback on the thread that called Initialize, blocking the caller.
         /// </summary>
-        void Invoke(SendOrPostCallback sendOrPostDelegate, object message);
+        void Invoke(SendOrPostCallback sendOrPostDelegate, object state);
 
         void Initialize();
     }

@@ -1,7 +1,6 @@
 namespace Ixletro.Client.BootLoader.Core.IoC
 {
     using System;
-    using System.Runtime.CompilerServices;
     using Autofac;
     using Client.Core.IoC;
     using Client.Logging;

@@ -12,17 +12,17 @@ namespace Ixletro.Client.BootLoader.Core.Synchronization
     {
         private static Control _control;
 
-        public void Invoke(SendOrPostCallback sendOrPostDelegate, object message)
+        public void Invoke(SendOrPostCallback sendOrPostDelegate, object state)
         {
             // Requires Initialize first. On the owning thread the callback runs directly;
             // elsewhere Invoke blocks until it finishes.
             if (_control.InvokeRequired)
             {
-                _control.Invoke(sendOrPostDelegate, message);
+                _control.Invoke(sendOrPostDelegate, state);
                 return;
             }
 
-            sendOrPostDelegate(message);
+            sendOrPostDelegate(state);
         }
 
         public void Initialize()
