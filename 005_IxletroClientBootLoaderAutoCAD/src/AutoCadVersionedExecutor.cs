@@ -5,7 +5,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Ixletro.Client.AutoCAD.Core.Contracts.AutoCAD;
 using Ixletro.Client.BootLoader.Core;
 using Ixletro.Client.BootLoader.Core.ErrorHandling;
-using Action = Ixletro.Client.BootLoader.Core.Action;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
 {
@@ -44,13 +43,13 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 		/// <param name="command">The command to be executed.</param>
 		public void Execute(string command, bool echo = true)
 		{
-			_errorHandler.Execute("IAutoCadExecutor.Execute", new Action(() =>
+			_errorHandler.Execute("IAutoCadExecutor.Execute", () =>
 			{
 				InitializeDelegate();
 				// The command is posted to the host rather than run synchronously, so it takes
 				// effect after this call returns.
 				_executeCommandMethod(command);
-			}));
+			});
 		}
 
 		/// <summary>
@@ -58,11 +57,11 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 		/// </summary>
 		public void CancelCurrentCommand()
 		{
-			_errorHandler.Execute("IAutoCadExecutor.CancelCurrentCommand", new Action(() =>
+			_errorHandler.Execute("IAutoCadExecutor.CancelCurrentCommand", () =>
 			{
 				InitializeDelegate();
 				_executeCommandMethod("CANCELCMD");
-			}));
+			});
 		}
 
 		/// <summary>
@@ -73,12 +72,12 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 			// Stays false if reading the system variable fails inside the error handler.
 			var inProgress = false;
 
-			_errorHandler.Execute("IAutoCadExecutor.IsCommandInProgress", new Action(() =>
+			_errorHandler.Execute("IAutoCadExecutor.IsCommandInProgress", () =>
 			{
-				var currentCmd = Application.GetSystemVariable("CMDNAMES") as string;
+				var commandNames = Application.GetSystemVariable("CMDNAMES") as string;
 				// CMDNAMES holds the active command names; empty or null means nothing is running.
-				inProgress = !string.IsNullOrEmpty(currentCmd);
-			}));
+				inProgress = !string.IsNullOrEmpty(commandNames);
+			});
 
 			return inProgress;
 		}

@@ -2,7 +2,6 @@ using System;
 using Ixletro.Client.BootLoader.Core;
 using Ixletro.Client.BootLoader.Core.Contracts;
 using Ixletro.Client.BootLoader.Core.ErrorHandling;
-using Action = Ixletro.Client.BootLoader.Core.Action;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
 {
@@ -25,11 +24,11 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 
 			// The lambda writes the captured local, so a failure routed through the error handler
 			// leaves the zero default.
-			_errorHandler.Execute("IHandleDetector.GetHandle", new Action(() =>
+			_errorHandler.Execute("IHandleDetector.GetHandle", () =>
 			{
 				if (Autodesk.AutoCAD.ApplicationServices.Application.MainWindow != null)
 					handle = Autodesk.AutoCAD.ApplicationServices.Application.MainWindow.Handle;
-			}));
+			});
 
 			return handle;
 		}

@@ -20,13 +20,12 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 		{
 			try
 			{
-				var currentDomain = AppDomain.CurrentDomain;
 				// Hooked before any module is registered so dependencies sitting beside this
 				// assembly can be resolved while the container is built.
-				currentDomain.AssemblyResolve += LoadFromSameFolder;
+				AppDomain.CurrentDomain.AssemblyResolve += LoadFromSameFolder;
 
 				var builder = new RapidPadContainerBuilder();
-				builder.RegisterModule(new PluginBaseModule(typeof (HandleDetector)));
+				builder.RegisterModule(new PluginBaseModule(typeof(HandleDetector)));
 				builder.RegisterModule<IpcModule>();
 				builder.RegisterModule(new AutoCadModule(typeof(MessageWriter), typeof(AutoCadVersionedExecutor), typeof(AutoCadVersionInfo)));
 				// The locator must exist before resolving, since the commands also resolve through
@@ -60,8 +59,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 			// Returning null lets other resolve handlers or the default probing continue.
 			if (!File.Exists(assemblyPath)) return null;
 
-			var assembly = Assembly.LoadFrom(assemblyPath);
-			return assembly;
+			return Assembly.LoadFrom(assemblyPath);
 		}
 	}
 }

@@ -36,17 +36,17 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 		private void WriteMessageOnUiThread(object msg)
 		{
 			// Non-string input becomes null and is passed to WriteMessage as such.
-			var m = msg as string;
-			var currentDoc = HostApplicationServices.WorkingDatabase;
+			var message = msg as string;
+			var database = HostApplicationServices.WorkingDatabase;
 			// With no working database there is no document to write to, so the message is
 			// dropped.
-			if (currentDoc == null) return;
+			if (database == null) return;
 
 			// Maps the working database back to its document to reach that document's editor.
-			var addinDoc = Application.DocumentManager.GetDocument(currentDoc);
-			var ed = addinDoc.Editor;
+			var document = Application.DocumentManager.GetDocument(database);
+			var ed = document.Editor;
 
-			ed.WriteMessage(m);
+			ed.WriteMessage(message);
 		}
 	}
 }
