@@ -4,7 +4,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Internal;
 using Ixletro.Client.AutoCAD.Core.Contracts.AutoCAD;
-using AppServices = Autodesk.AutoCAD.ApplicationServices;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
 {
