@@ -16,7 +16,6 @@ using Ixletro.Client.BootLoader.Core.ErrorHandling;
 using Ixletro.Client.BootLoader.Core.Extensions;
 using Ixletro.Client.BootLoader.Core.Properties;
 using Ixletro.Client.Logging;
-using AnyColor = Autodesk.AutoCAD.Colors;
 using AutoCadApplication = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using RibbonCommandButton = Autodesk.AutoCAD.Customization.RibbonCommandButton;
 using RibbonItem = Autodesk.Windows.RibbonItem;
@@ -227,7 +226,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 Database db = HostApplicationServices.WorkingDatabase;
                 // Both an open working database and a quiescent host are required before a command
                 // is sent.
-                ready = (db != null) && Autodesk.AutoCAD.ApplicationServices.Core.Application.IsQuiescent;
+                ready = (db != null) && AutoCadApplication.IsQuiescent;
             });
 
             return ready;
@@ -245,8 +244,8 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 // becomes just ".cuix".
                 string menuName = AutoCadApplication.GetSystemVariable("MENUNAME")?.ToString() + ".cuix";
 
-                var cs = new CustomizationSection(menuName);
-                PartialCuiFileCollection partialCuiFiles = cs.PartialCuiFiles;
+                var customizationSection = new CustomizationSection(menuName);
+                PartialCuiFileCollection partialCuiFiles = customizationSection.PartialCuiFiles;
 
                 // Unloads only if the partial file is registered with the main customization.
                 // Unload goes by menu group name, while load goes by file path.
@@ -292,38 +291,38 @@ namespace Ixletro.Client.BootLoader.AutoCAD
 
                 // create the Macro group
                 var macroGroup = new MacroGroup(MenuName, cuixFile.MenuGroup);
-                string imagespath = GetImagesPath();
+                string imagesPath = GetImagesPath();
 
                 // create Menu Macro entries
                 var settingsMacro =
                     new MenuMacro(macroGroup, "Settings", string.Format("^C^C{0}", "rpSettings"), "ID_RP_SETTINGS");
                 settingsMacro.ElementID = "ID_RP_SETTINGS";
-                settingsMacro.macro.SmallImage = Path.Combine(imagespath, "RP16_Settings.png");
-                settingsMacro.macro.LargeImage = Path.Combine(imagespath, "RP32_Settings.png");
+                settingsMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_Settings.png");
+                settingsMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_Settings.png");
 
                 var aboutMacro =
                     new MenuMacro(macroGroup, "About", string.Format("^C^C{0}", "rpAbout"), "ID_RP_ABOUT");
                 aboutMacro.ElementID = "ID_RP_ABOUT";
-                aboutMacro.macro.SmallImage = Path.Combine(imagespath, "RP16_About.png");
-                aboutMacro.macro.LargeImage = Path.Combine(imagespath, "RP32_About.png");
+                aboutMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_About.png");
+                aboutMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_About.png");
 
                 var commandsMacro =
                     new MenuMacro(macroGroup, "Commands", string.Format("^C^C{0}", "rpCommands"), "ID_RP_COMMANDS");
                 commandsMacro.ElementID = "ID_RP_COMMANDS";
-                commandsMacro.macro.SmallImage = Path.Combine(imagespath, "RP16_Commands.png");
-                commandsMacro.macro.LargeImage = Path.Combine(imagespath, "RP32_Commands.png");
+                commandsMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_Commands.png");
+                commandsMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_Commands.png");
 
                 var helpMacro =
                     new MenuMacro(macroGroup, "Help", string.Format("^C^C{0}", "rpHelp"), "ID_RP_HELP");
                 helpMacro.ElementID = "ID_RP_HELP";
-                helpMacro.macro.SmallImage = Path.Combine(imagespath, "RP16_Help.png");
-                helpMacro.macro.LargeImage = Path.Combine(imagespath, "RP32_Help.png");
+                helpMacro.macro.SmallImage = Path.Combine(imagesPath, "RP16_Help.png");
+                helpMacro.macro.LargeImage = Path.Combine(imagesPath, "RP32_Help.png");
 
                 // create a Pop Menu 
-                var ids = new StringCollection();
-                ids.Add("POP15"); // Dynamic Add-ins menu
+                var aliases = new StringCollection();
+                aliases.Add("POP15"); // Dynamic Add-ins menu
 
-                var popMenu = new PopMenu(MenuName, ids, "ID_RP_POPMENU", cuixFile.MenuGroup);
+                var popMenu = new PopMenu(MenuName, aliases, "ID_RP_POPMENU", cuixFile.MenuGroup);
                 // Items appear in the popup in the order they are created: Settings, About,
                 // Commands, Help.
                 var popSettings = new PopMenuItem(settingsMacro, "Settings", popMenu);
@@ -345,11 +344,11 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 RibbonTabSource tab = null;
                 // Reuses the host's existing Add-ins tab when its alias matches. If several match,
                 // the last one wins.
-                foreach (RibbonTabSource rts in root.RibbonTabSources)
+                foreach (RibbonTabSource tabSource in root.RibbonTabSources)
                 {
-                    foreach (string alias in rts.Aliases)
+                    foreach (string alias in tabSource.Aliases)
                         if (alias.Equals(AddInTabId))
-                            tab = rts;
+                            tab = tabSource;
                 }
 
                 // Creates the tab only when none exists. Its ElementID is the one
@@ -384,13 +383,13 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 row.Items.Add(panel1);
 
                 // create a ribbon row
-                var rr1 = new RibbonRow(panel1);
-                rr1.Id = "ID_RP_ROW_COMMANDS";
-                rr1.ElementID = "ID_RP_ROW_COMMANDS";
-                panel1.Items.Add(rr1);
+                var commandsRow = new RibbonRow(panel1);
+                commandsRow.Id = "ID_RP_ROW_COMMANDS";
+                commandsRow.ElementID = "ID_RP_ROW_COMMANDS";
+                panel1.Items.Add(commandsRow);
 
                 // create a ribbon button, give it a style, tooltip, etc
-                var commandsButton = new RibbonCommandButton(rr1);
+                var commandsButton = new RibbonCommandButton(commandsRow);
                 commandsButton.Text = "Commands";
                 commandsButton.MacroID = commandsMacro.ElementID;
                 // Commands gets the single large button in the first row panel. The other three
@@ -398,7 +397,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 commandsButton.ButtonStyle = RibbonButtonStyle.LargeWithText;
                 commandsButton.KeyTip = "Commands";
                 commandsButton.TooltipTitle = "RapidPad Commands";
-                rr1.Items.Add(commandsButton);
+                commandsRow.Items.Add(commandsButton);
 
                 // create another ribbon row panel
                 var panel2 = new RibbonRowPanel(row);
@@ -407,43 +406,43 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 row.Items.Add(panel2);
 
                 // create three more ribbon rows
-                var rr2 = new RibbonRow(panel2);
-                rr2.Id = "ID_RP_ROW_SETTINGS";
-                rr2.ElementID = "ID_RP_ROW_SETTINGS";
-                panel2.Items.Add(rr2);
-                var rr3 = new RibbonRow(panel2);
-                rr3.Id = "ID_RP_ROW_ABOUT";
-                rr3.ElementID = "ID_RP_ROW_ABOUT";
-                panel2.Items.Add(rr3);
-                var rr4 = new RibbonRow(panel2);
-                rr4.Id = "ID_RP_ROW_HELP";
-                rr4.ElementID = "ID_RP_ROW_HELP";
-                panel2.Items.Add(rr4);
+                var settingsRow = new RibbonRow(panel2);
+                settingsRow.Id = "ID_RP_ROW_SETTINGS";
+                settingsRow.ElementID = "ID_RP_ROW_SETTINGS";
+                panel2.Items.Add(settingsRow);
+                var aboutRow = new RibbonRow(panel2);
+                aboutRow.Id = "ID_RP_ROW_ABOUT";
+                aboutRow.ElementID = "ID_RP_ROW_ABOUT";
+                panel2.Items.Add(aboutRow);
+                var helpRow = new RibbonRow(panel2);
+                helpRow.Id = "ID_RP_ROW_HELP";
+                helpRow.ElementID = "ID_RP_ROW_HELP";
+                panel2.Items.Add(helpRow);
 
                 // add buttons to each row, set properties
-                var settingsButton = new RibbonCommandButton(rr2);
+                var settingsButton = new RibbonCommandButton(settingsRow);
                 settingsButton.Text = "Settings";
                 settingsButton.MacroID = settingsMacro.ElementID;
                 settingsButton.ButtonStyle = RibbonButtonStyle.SmallWithText;
                 settingsButton.KeyTip = "Settings";
                 settingsButton.TooltipTitle = "RapidPad Settings";
-                rr2.Items.Add(settingsButton);
+                settingsRow.Items.Add(settingsButton);
 
-                var aboutButton = new RibbonCommandButton(rr3);
+                var aboutButton = new RibbonCommandButton(aboutRow);
                 aboutButton.Text = "About";
                 aboutButton.MacroID = aboutMacro.ElementID;
                 aboutButton.ButtonStyle = RibbonButtonStyle.SmallWithText;
                 aboutButton.KeyTip = "About";
                 aboutButton.TooltipTitle = "About RapidPad";
-                rr3.Items.Add(aboutButton);
+                aboutRow.Items.Add(aboutButton);
 
-                var helpButton = new RibbonCommandButton(rr4);
+                var helpButton = new RibbonCommandButton(helpRow);
                 helpButton.Text = "Help";
                 helpButton.MacroID = helpMacro.ElementID;
                 helpButton.ButtonStyle = RibbonButtonStyle.SmallWithText;
                 helpButton.KeyTip = "Help";
                 helpButton.TooltipTitle = "Help";
-                rr4.Items.Add(helpButton);
+                helpRow.Items.Add(helpButton);
 
                 // save the file
                 var filename = GetCuiFilename();
@@ -474,10 +473,9 @@ namespace Ixletro.Client.BootLoader.AutoCAD
         {
             var configurationStatePath = _configurationStateHelper.GetStatePath();
 
-            string filename = Path.Combine(
+            return Path.Combine(
                 configurationStatePath,
                 $"RapidPad_{_autoCadVersionInfo.Version}.cuix");
-            return filename;
         }
 
         private string GetImagesPath()

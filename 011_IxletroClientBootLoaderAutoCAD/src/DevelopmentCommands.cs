@@ -15,7 +15,6 @@ using Ixletro.Client.Core.Contracts.Files;
 using Ixletro.Client.Core.IoC;
 using Ixletro.Client.Logging;
 using Newtonsoft.Json;
-using AnyColor = Autodesk.AutoCAD.Colors;
 using AutoCadApplication = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 namespace Ixletro.Client.BootLoader.AutoCAD
@@ -48,9 +47,9 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 _logger = RapidPadServiceLocator.Instance.Resolve<ILogger<DevelopmentCommands>>();
                 string menuName = AutoCadApplication.GetSystemVariable("MENUNAME")?.ToString() + ".cuix";
 
-                CustomizationSection cs = new CustomizationSection(menuName);
+                CustomizationSection customizationSection = new CustomizationSection(menuName);
 
-                foreach (MacroGroup macroGroup in cs.MenuGroup.MacroGroups)
+                foreach (MacroGroup macroGroup in customizationSection.MenuGroup.MacroGroups)
                 {
                     foreach (MenuMacro menuMacro in macroGroup.MenuMacros)
                     {
@@ -92,7 +91,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 AutoCadConfigurationFile configFile = new AutoCadConfigurationFile();
                 configFile.Commands = _items;
 
-                //Convert c:/users/{loginname/AppData/Roaming/Autodeks/AutoCAD C3D 2013/RapidPad/ to the executing location
+                //Convert c:/users/{loginname}/AppData/Roaming/Autodesk/AutoCAD C3D 2013/RapidPad/ to the executing location
                 string location = Assembly.GetExecutingAssembly().Location;
                 string fileLocation = Path.Combine(Path.GetDirectoryName(location), "AutoCadCommands.json");
 
@@ -144,8 +143,7 @@ namespace Ixletro.Client.BootLoader.AutoCAD
                 byte[] imageBytes = ms.ToArray();
 
                 // Convert byte[] to Base64 String
-                string base64String = Convert.ToBase64String(imageBytes);
-                return base64String;
+                return Convert.ToBase64String(imageBytes);
             }
         }
 

@@ -121,14 +121,3 @@ namespace Autodesk.AutoCAD.Windows
         public IntPtr Handle { get; }
     }
 }
-
-namespace Autodesk.AutoCAD.Colors
-{
-    /// <summary>
-    /// The 2013 boot loader names this namespace in an alias and uses nothing from it; an assembly
-    /// carries a namespace only through a type.
-    /// </summary>
-    internal static class NamespaceAnchor
-    {
-    }
-}
