@@ -29,7 +29,7 @@ namespace Ixletro.Client.AutoCAD.Core
                 {
                     // Cancellation is sent through the same synchronization as the new command, so
                     // it is queued ahead of it.
-                    _synchronization.Invoke(obj => { _autoCadExecutor.CancelCurrentCommand(); }, null);
+                    _synchronization.Invoke(state => { _autoCadExecutor.CancelCurrentCommand(); }, null);
                 }
             }
 
@@ -37,9 +37,9 @@ namespace Ixletro.Client.AutoCAD.Core
             // command as if entered at the prompt.
             string replacedCommand = command.Command.Trim();
             replacedCommand += " ";
-            _synchronization.Invoke(obj =>
+            _synchronization.Invoke(state =>
                 {
-                    string singleCommand = obj as string;
+                    string singleCommand = state as string;
                     _autoCadExecutor.Execute(singleCommand);
                     
                 }, replacedCommand);

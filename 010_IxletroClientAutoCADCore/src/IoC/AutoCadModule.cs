@@ -37,7 +37,7 @@ namespace Ixletro.Client.AutoCAD.Core.IoC
         }
 
         /// <summary>
-        /// Every service is factory scoped, so each resolve returns a new instance.
+        /// Every service is registered instance per dependency, so each resolve returns a new instance.
         /// </summary>
         protected override void Load(ContainerBuilder builder)
         {
@@ -74,7 +74,7 @@ namespace Ixletro.Client.AutoCAD.Core.IoC
             // Resolve data to see if the configuration handler type is defined.
             IAutoCadVersionInfo autoCadInfo = container.Resolve<IAutoCadVersionInfo>();
 
-            // If specificed, register the concrete configuration handler type.
+            // If specified, register the concrete configuration handler type.
             if (autoCadInfo.ConfigurationHandlerType != null)
             {
                 // When the type is null, no handler is registered; resolving IConfigurationHandler
