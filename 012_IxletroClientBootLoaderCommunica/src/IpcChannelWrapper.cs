@@ -25,12 +25,10 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
                 var wellKnownTypeEntry = new WellKnownServiceTypeEntry(serviceType, objectName, WellKnownObjectMode.Singleton);
                 RemotingConfiguration.RegisterWellKnownServiceType(wellKnownTypeEntry);
 
-                object service = Activator.CreateInstance(serviceType);
+                Activator.CreateInstance(serviceType);
 
                 IpcChannel ipcChannel = new IpcChannel(channel);
-                var disposable = new IpcDisposable(ipcChannel);
-
-                return disposable;
+                return new IpcDisposable(ipcChannel);
             }
             catch (RemotingException remotingException)
             {
@@ -76,9 +74,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
                     RemotingConfiguration.RegisterWellKnownClientType(wellKnownClientEntry);
                 }
 
-                var connectedService = (TService)RemotingServices.Connect(typeof(TService), url);
-
-                return connectedService;
+                return (TService)RemotingServices.Connect(typeof(TService), url);
             }
             catch (RemotingException remotingException)
             {

@@ -28,8 +28,8 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
         {
             if (_clientAppContract == null)
             {
-                const int portNumber = 9090;
-                const string objectName = "RapidPad_ClientAppRemoteObject.rem";
+                const int portNumber = Constants.Communication.ClientAppPortNumber;
+                const string objectName = Constants.Communication.ClientAppIpcObjectName;
                 var connectionString = _ipcChannelWrapper.GetServiceUrl(portNumber, objectName);
                 _clientAppContract = _ipcChannelWrapper.RegisterClientChannel<IClientAppContract>(connectionString, portNumber);
             }
@@ -79,7 +79,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
             catch (RemotingException ex)
             {
                 _clientAppContract = null;
-                throw new ServiceNotAvailableException("Inside WcfClientAppClientProxy", ex);
+                throw new ServiceNotAvailableException("Inside IpcClientAppClientProxy", ex);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
             catch (RemotingException ex)
             {
                 _clientAppContract = null;
-                throw new ServiceNotAvailableException("Inside WcfClientAppClientProxy", ex);
+                throw new ServiceNotAvailableException("Inside IpcClientAppClientProxy", ex);
             }
         }
 

@@ -1,4 +1,5 @@
 using Ixletro.Client.BootLoader.Communication.Legacy.Contracts;
+using Ixletro.Client.BootLoader.Core;
 using System;
 
 namespace Ixletro.Client.BootLoader.Communication.Legacy
@@ -24,7 +25,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
 
         public string GetIpcObjectName(Guid instanceId)
         {
-            return string.Format("RapidPad_AutoCADInstanceRemoteObject_{0}.rem", instanceId);
+            return string.Format(Constants.Communication.PluginInstanceIpcFormat, instanceId);
         }
         #endregion
     }

@@ -1,4 +1,5 @@
 using Ixletro.Client.BootLoader.Communication.Legacy.Contracts;
+using Ixletro.Client.BootLoader.Core;
 using Ixletro.Client.BootLoader.Core.Communication;
 using Ixletro.Client.BootLoader.Core.Contracts.Communication;
 using Ixletro.Client.BootLoader.Core.Exceptions;
@@ -34,8 +35,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
             var portNumber = instanceData.PortNumber;
             var disposable = instanceData.Disposable;
 
-            var information = new PluginInstanceState(instanceId, disposable, portNumber);
-            return information;
+            return new PluginInstanceState(instanceId, disposable, portNumber);
         }
         #endregion
 
@@ -44,9 +44,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
         {
             var ipcService = new IpcPluginInstance();
             var objectName = _ipcCommunicationHelper.GetIpcObjectName(instanceId);
-            ipcService = CreateIpcServiceChannel(objectName, ipcService);
-
-            return ipcService;
+            return CreateIpcServiceChannel(objectName, ipcService);
         }
 
         private IpcPluginInstance CreateIpcServiceChannel(string objectName, IpcPluginInstance instance)
@@ -75,7 +73,7 @@ namespace Ixletro.Client.BootLoader.Communication.Legacy
 
             public IpcPluginInstance()
             {
-                PortNumber = 9091;
+                PortNumber = Constants.Communication.PluginInstancePortNumber;
             }
         }
         #endregion
