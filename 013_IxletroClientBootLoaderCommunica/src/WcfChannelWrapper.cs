@@ -24,8 +24,7 @@ namespace Ixletro.Client.BootLoader.Communication.Modern
             // Open throws if another host already listens at the same address.
             serviceHost.Open();
 
-            var wcfDisposable = new WcfDisposable(serviceHost);
-            return wcfDisposable;
+            return new WcfDisposable(serviceHost);
         }
 
         private string GetListeningUrl(string basePath)
@@ -47,8 +46,7 @@ namespace Ixletro.Client.BootLoader.Communication.Modern
             var factory = new ChannelFactory<TService>(netNamedPipeBinding, customEndpointAddress);
             factory.Open();
             // The factory is not kept; the channel is the only handle returned to the caller.
-            var channel = factory.CreateChannel();
-            return channel;
+            return factory.CreateChannel();
         }
     }
 }

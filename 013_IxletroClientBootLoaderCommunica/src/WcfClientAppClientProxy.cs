@@ -5,11 +5,10 @@ using Ixletro.Client.BootLoader.Core.Exceptions;
 using Ixletro.Client.Core.Communication;
 using Ixletro.Core.Domain;
 using IClientAppClientProxy = Ixletro.Client.BootLoader.Core.Contracts.Communication.IClientAppClientProxy;
-using IClientAppContract = Ixletro.Client.BootLoader.Core.Contracts.RemoteObjects.IClientAppContract;
 
 namespace Ixletro.Client.BootLoader.Communication.Modern
 {
-    public class WcfClientAppClientProxy : IClientAppClientProxy, IClientAppContract
+    public class WcfClientAppClientProxy : IClientAppClientProxy
     {
         private readonly IWcfChannelWrapper _wcfChannelWrapper;
         private readonly IWcfCommunicationHelper _wcfCommunicationHelper;
@@ -32,7 +31,7 @@ namespace Ixletro.Client.BootLoader.Communication.Modern
             if (_wcfClientAppContract != null)
                 return;
             var wcfBasePath = _wcfCommunicationHelper.GetWcfClientAppBasePath();
-            _wcfClientAppContract = _wcfChannelWrapper.CreateClient<IWcfClientAppContract>(wcfBasePath, "RapidPadServer");
+            _wcfClientAppContract = _wcfChannelWrapper.CreateClient<IWcfClientAppContract>(wcfBasePath, Core.Constants.Communication.WcfClientAppObjectName);
         }
 
         public void RegisterInstance(int portNumber, IntPtr mainWindowHandle, Guid instanceId, CommandType commandType, PluginCommunicationType communicationType)
@@ -76,7 +75,7 @@ namespace Ixletro.Client.BootLoader.Communication.Modern
             ValidateService();
             try
             {
-            return func.Invoke();
+                return func.Invoke();
             }
             catch (CommunicationException ex)
             {

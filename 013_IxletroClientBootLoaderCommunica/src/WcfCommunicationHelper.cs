@@ -15,10 +15,10 @@ namespace Ixletro.Client.BootLoader.Communication.Modern
 
         public string GetWcfPluginBasePath(Guid instanceId)
         {
-            var pluginInstanceGuid = string.Format(PluginInstanceFormat, instanceId);
+            var pluginInstanceName = string.Format(PluginInstanceFormat, instanceId);
             // Each add-in gets its own path from its instance id, e.g. "HtRp_Plugin_" followed by
             // the Guid, so hosts in one session never collide.
-            return string.Format("HtRp_{0}", pluginInstanceGuid);
+            return string.Format(Core.Constants.Communication.PluginInstanceWcfBasePath, pluginInstanceName);
         }
     }
 }

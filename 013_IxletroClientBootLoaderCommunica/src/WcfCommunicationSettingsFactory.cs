@@ -2,7 +2,6 @@ using System;
 using Ixletro.Client.BootLoader.Communication.Modern.Contracts;
 using Ixletro.Client.BootLoader.Communication.Modern.RemoteObjects;
 using Ixletro.Client.BootLoader.Core.Contracts.Communication;
-using ICommunicationSettingsFactory = Ixletro.Client.BootLoader.Core.Contracts.Communication.ICommunicationSettingsFactory;
 using PluginCommunicationType = Ixletro.Client.Core.Communication.PluginCommunicationType;
 
 namespace Ixletro.Client.BootLoader.Communication.Modern

@@ -28,11 +28,10 @@ namespace Ixletro.Client.BootLoader.Communication.Modern
             // The host is opened here and keeps listening until the returned disposable is
             // disposed, so the caller owns it.
             var disposable = _wcfChannelWrapper.CreateHost(GetServiceType(), GetContractType(),
-                wcfBasePath, "PluginExecutor");
+                wcfBasePath, Core.Constants.Communication.WcfPluginInstanceObjectName);
             // Named pipes have no port, so zero is passed where the shared state type expects one.
             var portNumber = 0;
-            var pluginInstanceState = new Core.Communication.PluginInstanceState(wcfServerGuid, disposable, portNumber);
-            return pluginInstanceState;
+            return new Core.Communication.PluginInstanceState(wcfServerGuid, disposable, portNumber);
         }
     }
 }

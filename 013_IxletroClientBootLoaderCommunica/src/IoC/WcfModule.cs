@@ -2,8 +2,6 @@ using Autofac;
 using Ixletro.Client.BootLoader.Communication.Modern.Contracts;
 using Ixletro.Client.BootLoader.Core.Contracts.Communication;
 using Ixletro.Client.Core.IoC;
-using IClientAppClientProxy = Ixletro.Client.BootLoader.Core.Contracts.Communication.IClientAppClientProxy;
-using ICommunicationSettingsFactory = Ixletro.Client.BootLoader.Core.Contracts.Communication.ICommunicationSettingsFactory;
 
 namespace Ixletro.Client.BootLoader.Communication.Modern.IoC
 {
@@ -13,7 +11,7 @@ namespace Ixletro.Client.BootLoader.Communication.Modern.IoC
         {
             base.Load(builder);
             
-            // Factory scoped, so each resolve returns a new instance.
+            // Instance per dependency, so each resolve returns a new instance.
             builder.RegisterType<WcfCommunicationHelper>().As<IWcfCommunicationHelper>().InstancePerDependency();
             builder.RegisterType<WcfChannelWrapper>().As<IWcfChannelWrapper>().InstancePerDependency();
 

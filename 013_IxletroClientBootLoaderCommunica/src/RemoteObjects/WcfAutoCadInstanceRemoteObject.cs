@@ -20,7 +20,7 @@ namespace Ixletro.Client.BootLoader.Communication.Modern.RemoteObjects
         public string Heartbeat()
         {
             // Any reply shows that the host is up.
-            return "Hello";
+            return Core.Constants.Communication.PluginInstanceHeartbeat;
         }
     }
 }

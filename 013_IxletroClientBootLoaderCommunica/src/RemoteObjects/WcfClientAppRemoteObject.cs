@@ -4,7 +4,6 @@ using Ixletro.Client.BootLoader.Core.Contracts.Communication;
 using Ixletro.Client.BootLoader.Core.Contracts.RemoteObjects;
 using Ixletro.Client.Core.IoC;
 using Ixletro.Core.Domain;
-using IClientAppContract = Ixletro.Client.BootLoader.Communication.Modern.Contracts.IWcfClientAppContract;
 using PluginCommunicationType = Ixletro.Client.Core.Communication.PluginCommunicationType;
 
 namespace Ixletro.Client.BootLoader.Communication.Modern.RemoteObjects
@@ -13,7 +12,7 @@ namespace Ixletro.Client.BootLoader.Communication.Modern.RemoteObjects
     /// Runs in the app's host and forwards each add-in request to services resolved from the
     /// service locator at call time.
     /// </summary>
-    public class WcfClientAppRemoteObject : IClientAppContract
+    public class WcfClientAppRemoteObject : IWcfClientAppContract
     {
         public void RegisterInstance(int portNumber, IntPtr mainWindowHandle, Guid instanceId, CommandType commandType, PluginCommunicationType communicationType)
         {
@@ -49,9 +48,9 @@ namespace Ixletro.Client.BootLoader.Communication.Modern.RemoteObjects
 
         public string Heartbeat()
         {
-            // The reply text is not checked by the proxy; only a call that completes without an
-            // exception counts as alive.
-            return "Hi";
+            // ClientAppResolver counts the link as alive only when this reply equals
+            // Constants.Communication.ClientAppHeartbeat.
+            return Core.Constants.Communication.ClientAppHeartbeat;
         }
     }
 }
