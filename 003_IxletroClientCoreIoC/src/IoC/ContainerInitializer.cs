@@ -3,12 +3,12 @@ namespace Ixletro.Client.Core.IoC
     using Autofac;
 
     public class ContainerInitializer
-    {                        
+    {
         public ContainerBuilder Builder { get; }
 
         public ContainerInitializer()
         {
-            this.Builder = new ContainerBuilder() ;
+            this.Builder = new ContainerBuilder();
         }
 
         /// <summary>
