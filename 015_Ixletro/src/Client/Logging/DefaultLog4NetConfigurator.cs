@@ -19,11 +19,9 @@ namespace Ixletro.Client.Logging
 		{
 			if (!_isConfigured)
 			{
-				var configString = Resources.DefaultLog4NetConfiguration;
 				var doc = new XmlDocument();
-				doc.LoadXml(configString);
-				XmlElement element = doc.DocumentElement;
-				XmlConfigurator.Configure(element);
+				doc.LoadXml(Resources.DefaultLog4NetConfiguration);
+				XmlConfigurator.Configure(doc.DocumentElement);
 
 				// Set only after configuration succeeds, so a failing load is retried on the next
 				// call.

@@ -8,14 +8,14 @@ namespace Ixletro.Client.Logging
 	{
 		private readonly Type _configuratorType;
 
+		public LoggingModule()
+			: this(null)
+		{
+		}
+
 		/// <summary>
 		/// Passing null selects DefaultLog4NetConfigurator.
 		/// </summary>
-		public LoggingModule()
-			: this(null)
-		{			
-		}
-
 		public LoggingModule(Type configuratorType = null)
 		{
 			_configuratorType = configuratorType ?? typeof(DefaultLog4NetConfigurator);
