@@ -14,7 +14,7 @@ namespace Ixletro.Client.Setup.Bootstrapper
         /// </summary>
         public const int NetFramework451Release = 378675;
 
-        public bool HasDoNot451()
+        public bool HasDotNet451()
         {
             using (var key = Registry.LocalMachine.OpenSubKey(NetFramework4Key))
             {

@@ -5,6 +5,6 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Contracts
     public interface IControl
     {
         event EventHandler NextStep;
-        event EventHandler ErrorOccured;
+        event EventHandler ErrorOccurred;
     }
 }

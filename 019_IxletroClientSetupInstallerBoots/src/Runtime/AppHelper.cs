@@ -55,7 +55,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime
             }
         }
 
-        public bool IsRapidRunning()
+        public bool IsRapidPadRunning()
         {
             return GetProcessOrNull("rapidpad") != null;
         }

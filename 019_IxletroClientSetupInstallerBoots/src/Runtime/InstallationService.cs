@@ -87,9 +87,9 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime
             var installationState = _initializationStateHelper.Get();
             // Only blocks when plugins are already installed and a host app is running; a fresh
             // install proceeds even with hosts open.
-            var pluginsAlreadyInstalled = installationState.AnyPluginsAlreadyInstalled && (_appHelper.IsAutoCadRunning() || _appHelper.IsRevitRunning());
+            var appsMustBeClosed = installationState.AnyPluginsAlreadyInstalled && (_appHelper.IsAutoCadRunning() || _appHelper.IsRevitRunning());
 
-            if (pluginsAlreadyInstalled)
+            if (appsMustBeClosed)
             {
                 _logger.Info("AutoCAD/Revit are running.");
                 var retry = DoesUserWantToRetryInstallation();
@@ -149,7 +149,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime
                 _logger.Info("Uninstalling RapidPad.");
                 // Removes any existing install by product code first, so the install below is
                 // always a fresh one rather than an upgrade.
-                _msiHelper.UninstallProduct("{F8AF82F9-BEA2-4BDE-9AE2-7737CD05E55F}");
+                _msiHelper.UninstallProduct(MsiHelper.RapidPadProductCode);
             }
 
             _logger.Info("Starting RapidPad installation.");
@@ -201,19 +201,18 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime
                 return;
             }
 
-            // This is the per-user roaming ApplicationData folder, despite the variable name.
-            var programData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            var targetLocation = Path.Combine(programData, "RapidPad");
+            var applicationData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            var targetLocation = Path.Combine(applicationData, "RapidPad");
             if (!Directory.Exists(targetLocation))
                 Directory.CreateDirectory(targetLocation);
 
-            var tokenProgDataPath = Path.Combine(targetLocation, "AccessToken.json");
+            var targetTokenPath = Path.Combine(targetLocation, "AccessToken.json");
 
             // File.Copy without overwrite throws if the target exists, hence the delete.
-            if(File.Exists(tokenProgDataPath))
-                File.Delete(tokenProgDataPath);
+            if(File.Exists(targetTokenPath))
+                File.Delete(targetTokenPath);
 
-            File.Copy(tokenPath, tokenProgDataPath);
+            File.Copy(tokenPath, targetTokenPath);
         }
 
         private void LaunchRapidPadAndExit()

@@ -100,12 +100,12 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.UserControls
 
             // Sending runs on a background thread so the UI stays responsive; being a background
             // thread, it does not keep the process alive on exit.
-            _thread = new Thread(SendDiagnosticsInternval);
+            _thread = new Thread(SendDiagnosticsInternal);
             _thread.IsBackground = true;
             _thread.Start();
         }
 
-        private void SendDiagnosticsInternval()
+        private void SendDiagnosticsInternal()
         {
             try
             {

@@ -43,7 +43,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.DotNet
 
         public void Run()
         {
-            if (_dotNetDetector.HasDoNot451())
+            if (_dotNetDetector.HasDotNet451())
             {
                 _logger.Info("DotNet 4.5.1 detected, leaving DotNetVersionHandler.");
                 FireDoneEvent();

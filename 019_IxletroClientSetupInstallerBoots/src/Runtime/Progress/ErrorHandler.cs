@@ -22,8 +22,8 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.Progress
         public void Handle(string message)
         {
             _logger.Error("Handling error. Message: '" + message + "'");
-            var viewManger = RapidPadServiceLocator.Instance.Resolve<IViewManager>();
-            viewManger.Show<ErrorNotificationUserControl>();
+            var viewManager = RapidPadServiceLocator.Instance.Resolve<IViewManager>();
+            viewManager.Show<ErrorNotificationUserControl>();
         }
 
         /// <summary>
@@ -32,8 +32,8 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.Progress
         public void Handle(Exception ex = null)
         {
             _logger.Error("Handling exception...", ex);
-            var viewManger = RapidPadServiceLocator.Instance.Resolve<IViewManager>();
-            viewManger.Show<ErrorNotificationUserControl>();
+            var viewManager = RapidPadServiceLocator.Instance.Resolve<IViewManager>();
+            viewManager.Show<ErrorNotificationUserControl>();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper.Runtime.Progress
                                 }
 
                                 mainForm._currentUserControl =
-                                    (TUserControl) RapidPadServiceLocator.Instance.Resolve<TUserControl>();
+                                    RapidPadServiceLocator.Instance.Resolve<TUserControl>();
 
                                 mainForm.Controls.Add(mainForm._currentUserControl);
                                 mainForm._currentUserControl.Visible = true;
