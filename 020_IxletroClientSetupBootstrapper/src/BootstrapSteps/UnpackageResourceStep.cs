@@ -18,7 +18,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.BootstrapSteps
                 var resources = assembly.GetManifestResourceNames();
 
                 var currentIndex = 0;
-                var configurationDirectory = BootstrapInstanceHelper.TempPath;
+                var setupDirectory = BootstrapInstanceHelper.TempPath;
 
                 foreach (var resource in resources)
                 {
@@ -30,14 +30,14 @@ namespace Ixletro.Client.Setup.Bootstrapper.BootstrapSteps
                         {
                             // Only the last extension is dropped. For example, "A.b.bootstrap" is
                             // written as "A.b" and overwrites any existing file.
-                            var filename = Path.Combine(configurationDirectory, Path.GetFileNameWithoutExtension(resource));
+                            var filename = Path.Combine(setupDirectory, Path.GetFileNameWithoutExtension(resource));
 
                             using (var fileStream = File.Create(filename))
                             {
                                 int b;
                                 while ((b = stream.ReadByte()) != -1)
                                 {
-                                    fileStream.WriteByte((Byte)b);
+                                    fileStream.WriteByte((byte)b);
                                 }
                             }
 

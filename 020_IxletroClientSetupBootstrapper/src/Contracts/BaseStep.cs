@@ -11,7 +11,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.Contracts
     public abstract class BaseStep : IStep
     {
         public event ProgressChangedEventHandler ProgressChangedEvent;
-        public event ErrorEventHandler ErrorOccuredEvent;
+        public event ErrorEventHandler ErrorOccurredEvent;
         public event StatusChangedEventHandler StatusChanged;
 
         public abstract bool Run();
@@ -24,8 +24,8 @@ namespace Ixletro.Client.Setup.Bootstrapper.Contracts
 
         protected void FireErrorEvent(string message)
         {
-            if (ErrorOccuredEvent != null)
-                ErrorOccuredEvent(this, new ErrorEventArgs(new Exception(message)));
+            if (ErrorOccurredEvent != null)
+                ErrorOccurredEvent(this, new ErrorEventArgs(new Exception(message)));
         }
 
         protected void UpdateStatus(string message)

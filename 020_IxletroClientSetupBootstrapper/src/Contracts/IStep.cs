@@ -9,10 +9,10 @@ namespace Ixletro.Client.Setup.Bootstrapper.Contracts
     {
         event StatusChangedEventHandler StatusChanged;
         event ProgressChangedEventHandler ProgressChangedEvent;
-        event ErrorEventHandler ErrorOccuredEvent;
+        event ErrorEventHandler ErrorOccurredEvent;
 
         /// <summary>
-        /// Return false to stop the sequence. Raise ErrorOccuredEvent first so the runner has a
+        /// Return false to stop the sequence. Raise ErrorOccurredEvent first so the runner has a
         /// message.
         /// </summary>
         bool Run();

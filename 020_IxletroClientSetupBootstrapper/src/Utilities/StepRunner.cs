@@ -54,7 +54,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.Utilities
             foreach (var step in _steps)
             {
                 step.ProgressChangedEvent += StepOnProgressChangedEvent;
-                step.ErrorOccuredEvent += StepOnErrorOccuredEvent;
+                step.ErrorOccurredEvent += StepOnErrorOccurredEvent;
                 step.StatusChanged += StepOnStatusChanged;
             }
 
@@ -69,7 +69,7 @@ namespace Ixletro.Client.Setup.Bootstrapper.Utilities
                 StatusChanged(message);
         }
 
-        private void StepOnErrorOccuredEvent(object sender, ErrorEventArgs errorEventArgs)
+        private void StepOnErrorOccurredEvent(object sender, ErrorEventArgs errorEventArgs)
         {
             HasError = true;
             ErrorMessage = errorEventArgs.GetException().Message;
@@ -109,10 +109,9 @@ namespace Ixletro.Client.Setup.Bootstrapper.Utilities
         {
             // Example: with 2 steps, when step 2 reports 40, the result is 40/100*50 + 50*1 = 70.
             double percentage = (progressChangedEventArgs.ProgressPercentage / 100.0 * _percentageStep) + (_percentageStep * _overallStep);
-            int progressValue2 = (int)percentage;
 
             if (ProgressChanged != null)
-                ProgressChanged(sender, new ProgressChangedEventArgs(progressValue2, null));
+                ProgressChanged(sender, new ProgressChangedEventArgs((int)percentage, null));
         }
     }
 }
