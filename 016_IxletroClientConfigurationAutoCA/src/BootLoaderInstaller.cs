@@ -28,21 +28,21 @@ namespace Ixletro.Client.Configuration.AutoCAD
 			_autoCadInstaller.CheckForExistingInstallations(autoCadInstances);
 			var revitInstances = _revitInstallationHandler.GetRevitInstances();
 
-			var supported = new List<IPlugin>();
+			var plugins = new List<IPlugin>();
 
 			foreach (var autoCadInstance in autoCadInstances)
 			{
-				supported.Add(autoCadInstance);
+				plugins.Add(autoCadInstance);
 			}
 
 			// Items is assumed non-null here, although GetRevitInstances can return null after an
 			// exception.
 			foreach (var revitInstance in revitInstances.Items)
 			{
-				supported.Add(revitInstance);
+				plugins.Add(revitInstance);
 			}
 
-			return supported;
+			return plugins;
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Ixletro.Client.Configuration.AutoCAD
 		/// <summary>
 		/// 15 seconds, after which a helper that is still running is stopped.
 		/// </summary>
-		private static readonly int ProcessWaitTimeoutInMillseconds = 15000;
+		private static readonly int ProcessWaitTimeoutInMilliseconds = 15000;
 		private readonly RevitProcessHelper _revitProcessHelper;
 		private readonly ILogger<IPlugin> _logger;
 
@@ -28,17 +28,17 @@ namespace Ixletro.Client.Configuration.AutoCAD
 
 		public RevitProcessOutput GetRevitInstances()
 		{
-			return GetProcessOutput("/getinstances");
+			return GetProcessOutput(RevitParameters.GetInstances);
 		}
 
 		public RevitProcessOutput Install()
 		{
-			return GetProcessOutput("/install");
+			return GetProcessOutput(RevitParameters.Install);
 		}
 
 		public RevitProcessOutput Uninstall()
 		{
-			return GetProcessOutput("/uninstall");
+			return GetProcessOutput(RevitParameters.Uninstall);
 		}
 
 		private RevitProcessOutput GetProcessOutput(string arguments)
@@ -65,7 +65,7 @@ namespace Ixletro.Client.Configuration.AutoCAD
 
 				using var process = new Process { StartInfo = processInfo };
 				process.Start();
-				if (!process.WaitForExit(ProcessWaitTimeoutInMillseconds))
+				if (!process.WaitForExit(ProcessWaitTimeoutInMilliseconds))
 				{
 					_logger.Error("Revit helper process did not exit in time and is stopped.");
 					process.Kill();
@@ -84,7 +84,7 @@ namespace Ixletro.Client.Configuration.AutoCAD
 
 				if (string.IsNullOrEmpty(output))
 				{
-					_logger.Error($"StandardOutput from Revit process is empty.");
+					_logger.Error("StandardOutput from Revit process is empty.");
 					return RevitProcessOutput.Empty;
 				}
 
@@ -98,9 +98,7 @@ namespace Ixletro.Client.Configuration.AutoCAD
 
 				var jsonString = File.ReadAllText(output);
 
-				var json = JsonConvert.DeserializeObject<RevitProcessOutput>(jsonString);
-
-				return json;
+				return JsonConvert.DeserializeObject<RevitProcessOutput>(jsonString);
 			}
 			catch (Exception e)
 			{

@@ -24,7 +24,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 		private const string DescriptionValueName = "DESCRIPTION";
 		private const string Description = "RapidPad Support for AutoCAD";
 
-		private const string LoadControlersValueName = "LOADCTRLS";
+		private const string LoadControllersValueName = "LOADCTRLS";
 
 		private const string ManagedValueName = "MANAGED";
 
@@ -60,19 +60,19 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 			_logger.Info("Installing AutoCAD for registryKey " + instance.RegistryKey);
 
 			// Opened writable because the Applications and RapidPad subkeys may need creating.
-			using (var autoCadRegistryKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(instance.RegistryKey, true, instance.IsUserProfile, instance.IsLight))
+			using (var instanceKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(instance.RegistryKey, true, instance.IsUserProfile, instance.IsLight))
 			{
-				if (autoCadRegistryKey == null)
+				if (instanceKey == null)
 				{
 					_logger.Error("Install was called on AutoCadInstaller, but could not find the instance RegistryKey, " + instance.RegistryKey);
 					return;
 				}
 
-				var applicationsKey = autoCadRegistryKey.OpenSubKey(ApplicationsKeyName, true);
+				var applicationsKey = instanceKey.OpenSubKey(ApplicationsKeyName, true);
 
 				if (applicationsKey == null)
 				{
-					applicationsKey = autoCadRegistryKey.CreateSubKey(ApplicationsKeyName);
+					applicationsKey = instanceKey.CreateSubKey(ApplicationsKeyName);
 
 					if (applicationsKey == null)
 					{
@@ -100,7 +100,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
 				clientKey.SetValue(DescriptionValueName, Description); // Description
 				// Load-control flag 2 is written alongside MANAGED=1 and the loader path.
-				clientKey.SetValue(LoadControlersValueName, 2, RegistryValueKind.DWord);
+				clientKey.SetValue(LoadControllersValueName, 2, RegistryValueKind.DWord);
 				clientKey.SetValue(ManagedValueName, 1, RegistryValueKind.DWord); // managed application
 				clientKey.SetValue(LoaderValueName, assemblyPath); // assembly to load
 
@@ -131,9 +131,9 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 			var applicationsKeyName = GetApplicationsKeyName(instance);
 
 			// The path includes Applications, so the opened key is its parent.
-			using (var autoCadRegistryKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationsKeyName, true, instance.IsUserProfile, instance.IsLight))
+			using (var applicationsKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationsKeyName, true, instance.IsUserProfile, instance.IsLight))
 			{
-				if (autoCadRegistryKey == null)
+				if (applicationsKey == null)
 				{
 					_logger.Error("Install was called on AutoCadInstaller, but the 'Applications' key could not be found for RegistryKey " + instance.RegistryKey);
 					return;
@@ -141,24 +141,23 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
 				try
 				{
-					var clientKey = autoCadRegistryKey.OpenSubKey(ClientAppKeyName, true);
+					var clientKey = applicationsKey.OpenSubKey(ClientAppKeyName, true);
 					if (clientKey == null)
 					{
 						_logger.Error("Inside Uninstall AutoCadInstance, but the RapidPad application key could not be read.");
 						return;
 					}
-					var valueKeys = clientKey.GetValueNames();
 
 					// Values are cleared first, then the key itself; the delete throws if the key
 					// is already gone.
-					foreach (var valueKey in valueKeys)
+					foreach (var valueName in clientKey.GetValueNames())
 					{
-						_logger.Info($"Deleting value: {valueKey}");
-						clientKey.DeleteValue(valueKey);
+						_logger.Info($"Deleting value: {valueName}");
+						clientKey.DeleteValue(valueName);
 					}
 
 					clientKey.Close();
-					autoCadRegistryKey.DeleteSubKey(ClientAppKeyName, true);
+					applicationsKey.DeleteSubKey(ClientAppKeyName, true);
 				}
 				catch (Exception e)
 				{
@@ -185,16 +184,16 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 				// Reset first so an instance whose key cannot be opened reads as not installed.
 				instance.ClientAlreadyInstalled = false;
 
-				using (var autoCadRegistryKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationsKeyName, false, instance.IsUserProfile, instance.IsLight))
+				using (var applicationsKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationsKeyName, false, instance.IsUserProfile, instance.IsLight))
 				{
-					if (autoCadRegistryKey == null)
+					if (applicationsKey == null)
 					{
 						_logger.Error(
 							$"Could not load Applications SubKey at {instance.RegistryKey}, since we have a valid instance we should be able to open it.");
 						continue;
 					}
 
-					using var clientKey = autoCadRegistryKey.OpenSubKey(ClientAppKeyName);
+					using var clientKey = applicationsKey.OpenSubKey(ClientAppKeyName);
 
 					if (clientKey == null)
 					{

@@ -39,10 +39,10 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
         /// DisplayName and Supported dereference Version, so they need the version parser to have
         /// run first.
         /// </summary>
-        public string DisplayName => this.Version.DisplayName + (IsLight ? " LT" : string.Empty);
+        public string DisplayName => Version.DisplayName + (IsLight ? " LT" : string.Empty);
         public CommandType Type => CommandType.AutoCAD;
-        public bool Supported => this.Version.Supported;
-        public bool Installed => this.ClientAlreadyInstalled;
+        public bool Supported => Version.Supported;
+        public bool Installed => ClientAlreadyInstalled;
 
         #endregion
     }

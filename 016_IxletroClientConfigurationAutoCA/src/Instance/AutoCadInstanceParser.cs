@@ -76,14 +76,14 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
         {
             var instances = new List<AutoCadInstance>();
 
-            using (var sa = _autoCadRegistryHelper.GetAutoCadRootKey(false, userProfile, light))
+            using (var autoCadRoot = _autoCadRegistryHelper.GetAutoCadRootKey(false, userProfile, light))
             {
-                if (sa == null)
+                if (autoCadRoot == null)
                     return instances;
-                var subKeys = sa.GetSubKeyNames();
+                var subKeys = autoCadRoot.GetSubKeyNames();
                 foreach (var subKey in subKeys)
                 {
-                    using var subKeyParent = sa.OpenSubKey(subKey);
+                    using var subKeyParent = autoCadRoot.OpenSubKey(subKey);
 
                     if (subKeyParent == null)
                         continue;
@@ -102,17 +102,17 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                         {
                             continue;
                         }
-                        using var openSubKeyChild = subKeyParent.OpenSubKey(childSubKey);
+                        using var instanceKey = subKeyParent.OpenSubKey(childSubKey);
 
-                        if (openSubKeyChild == null)
+                        if (instanceKey == null)
                             continue;
 
                         // Stores the child's full registry path, not its bare name.
-                        instances.Add(new AutoCadInstance(openSubKeyChild.Name, userProfile));
+                        instances.Add(new AutoCadInstance(instanceKey.Name, userProfile));
                     }
                 }
 
-                sa.Close();
+                autoCadRoot.Close();
 
 
                 return instances;

@@ -25,36 +25,34 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 		public RegistryKey GetAutoCadRootKey(bool writable, bool userProfile, bool light, bool is64Bit = true)
 		{
 			// The user-profile flag picks HKCU, otherwise HKLM.
-			var registryHive = userProfile ? (int)RegistryHive.CurrentUser : (int)RegistryHive.LocalMachine;
+			var registryHive = userProfile ? RegistryHive.CurrentUser : RegistryHive.LocalMachine;
 
 			var registryHiveType = is64Bit ? RegistryExtensions.RegistryHiveType.Hive64 : RegistryExtensions.RegistryHiveType.Hive32;
 
 			// The base key is disposed on return; the opened subkey stays open and belongs to the
 			// caller.
-			using (var baseRegistry = RegistryExtensions.OpenBaseKey((RegistryHive)registryHive, registryHiveType, writable))
+			using (var baseRegistry = RegistryExtensions.OpenBaseKey(registryHive, registryHiveType, writable))
 			{
-				var lightVersion = light ? AutoCadLtRegistryRoot : AutoCadRegistryRoot;
+				var registryRoot = light ? AutoCadLtRegistryRoot : AutoCadRegistryRoot;
 
-				var result = baseRegistry.OpenSubKey($@"{AutodeskRegistryRoot}\{lightVersion}", writable);
-
-				return result;
+				return baseRegistry.OpenSubKey($@"{AutodeskRegistryRoot}\{registryRoot}", writable);
 			}
 		}
 
 		public RegistryKey GetAutoCadInstanceKey(string path, bool writable, bool userProfile, bool light, bool is64Bit = true)
 		{
 			// Accepts full hive-prefixed paths by removing the prefix for the selected hive only.
-			var beginSubString = userProfile ? "HKEY_CURRENT_USER\\" : "HKEY_LOCAL_MACHINE\\";
+			var hivePrefix = userProfile ? "HKEY_CURRENT_USER\\" : "HKEY_LOCAL_MACHINE\\";
 
-			if (path.IndexOf(beginSubString, StringComparison.InvariantCultureIgnoreCase) == 0)
-				path = path.Substring(beginSubString.Length);
+			if (path.IndexOf(hivePrefix, StringComparison.InvariantCultureIgnoreCase) == 0)
+				path = path.Substring(hivePrefix.Length);
 
 			if (path.IndexOf('\\') == 0)
 				path = path.Substring(1);
 
-			var lightVersion = light ? AutoCadLtRegistryRoot : AutoCadRegistryRoot;
+			var registryRoot = light ? AutoCadLtRegistryRoot : AutoCadRegistryRoot;
 
-			var basePath = @"SOFTWARE\Autodesk\" + lightVersion;
+			var basePath = $@"{AutodeskRegistryRoot}\{registryRoot}";
 
 			_logger.Info($"Opening root registry key {basePath}, Is light version: {light}");
 
@@ -68,21 +66,20 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
 			// Skips the separator after the root, e.g. "...\AutoCAD\R24.0\ACAD-1001:409" gives
 			// "R24.0", "ACAD-1001:409".
-			var subPathKeyNames = path.Substring(basePath.Length + 1);
-			var subSubKeyPaths = subPathKeyNames.Split('\\');
+			var subKeyNames = path.Substring(basePath.Length + 1).Split('\\');
 
-			_logger.Info($"found {subSubKeyPaths.Length} subKeys after AutoCAD root key.");
+			_logger.Info($"found {subKeyNames.Length} subKeys after AutoCAD root key.");
 
 			RegistryKey registryBaseKey = GetAutoCadRootKey(writable, userProfile, light, is64Bit);
 
 			if (registryBaseKey == null)
 			{
-				_logger.Error($"inside GetAutoCadInstanceKey, could not get AutoCADRoot key.");
+				_logger.Error("inside GetAutoCadInstanceKey, could not get AutoCADRoot key.");
 
 				return null;
 			}
 
-			foreach (var subKeyName in subSubKeyPaths)
+			foreach (var subKeyName in subKeyNames)
 			{
 				// Each step replaces the key and closes the one it was opened from.
 				var parentKey = registryBaseKey;

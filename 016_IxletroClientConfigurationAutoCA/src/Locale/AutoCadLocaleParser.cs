@@ -25,10 +25,9 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
 			var fields = typeof(LanguageConstants).GetFields(
 				BindingFlags.Static | BindingFlags.Public);
 			_locales = new List<AutoCadLocale>();
-			foreach (FieldInfo fi in fields)
+			foreach (FieldInfo fieldInfo in fields)
 			{
-				var code = fi.GetRawConstantValue();
-				_locales.Add(new AutoCadLocale { Name = fi.Name, Code = (int)code });
+				_locales.Add(new AutoCadLocale { Name = fieldInfo.Name, Code = (int)fieldInfo.GetRawConstantValue() });
 			}
 			return _locales;
 		}
@@ -55,20 +54,20 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
 
 			// Only the last two characters are used, e.g. "409" gives 9.
 			var numberCode = localeCode.Substring(localeCode.Length - 2);
-			int intCode;
+			int languageCode;
 
-			if (!int.TryParse(numberCode, System.Globalization.NumberStyles.HexNumber, null, out intCode))
+			if (!int.TryParse(numberCode, System.Globalization.NumberStyles.HexNumber, null, out languageCode))
 			{
 				instance.Locale = _defaultLocale;
 				return;
 			}
 
 			AutoCadLocale locale = null;
-			foreach (var defaultLocale in GetLocales())
+			foreach (var knownLocale in GetLocales())
 			{
 				// With no break, the last matching constant wins when codes repeat.
-				if (defaultLocale.Code == intCode)
-					locale = defaultLocale;
+				if (knownLocale.Code == languageCode)
+					locale = knownLocale;
 			}
 
 			if (locale == null)

@@ -13,8 +13,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Revit
 		public string GetProcessFilename()
 		{
 			var directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-			var filename = Path.Combine(directory, ProcessFilename);
-			return filename;
+			return Path.Combine(directory, ProcessFilename);
 		}
 	}
 }

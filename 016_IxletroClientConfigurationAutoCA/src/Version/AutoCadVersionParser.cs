@@ -68,9 +68,9 @@ namespace Ixletro.Client.Configuration.AutoCAD.Version
 
 			// The prefix must start the segment; a match later in the name still counts as
 			// unknown.
-			var modernAcadIndex = registryKey.IndexOf(instance.AutoCadRegistryKeyPrefix, StringComparison.InvariantCultureIgnoreCase);
+			var prefixIndex = registryKey.IndexOf(instance.AutoCadRegistryKeyPrefix, StringComparison.InvariantCultureIgnoreCase);
 
-			if (modernAcadIndex != 0)
+			if (prefixIndex != 0)
 			{
 				instance.Version = _unknownVersion;
 				return;
@@ -101,7 +101,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Version
 
 			AutoCadVersion version = null;
 
-			foreach (var availableVersion in this.GetVersions())
+			foreach (var availableVersion in GetVersions())
 			{
 				if (availableVersion.ProductId.Equals(productId, StringComparison.InvariantCultureIgnoreCase))
 				{
