@@ -28,19 +28,19 @@ namespace Ixletro.Client.Configuration.AutoCAD
         {
             _logger.Info("inside CustomAction InstallAutoCad.");
 
-            var list = _autoCadInstanceParser.Parse();
-            _logger.Info($"Found {list.Count} AutoCAD instances.");
+            var clientInstances = _autoCadInstanceParser.Parse();
+            _logger.Info($"Found {clientInstances.Count} AutoCAD instances.");
 
-            var i = 0;
-            foreach (var item in list)
+            var itemCount = 0;
+            foreach (var instance in clientInstances)
             {
-                _logger.Info($"item {i}, RegistryKey {item.RegistryKey}");
+                _logger.Info($"item {itemCount}, RegistryKey {instance.RegistryKey}");
                 // The installer skips any instance without this flag, so it must be set before
                 // Install. Versions whose Supported is false are still turned away by the
                 // installer.
-                item.ShouldInstallClient = true;
-                _autoCadInstaller.Install(item);
-                i++;
+                instance.ShouldInstallClient = true;
+                _autoCadInstaller.Install(instance);
+                itemCount++;
             }
         }
 

@@ -24,7 +24,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
         private const string ClientAppKeyName    = "RapidPad";
         private const string DescriptionValueName = "DESCRIPTION";
         private const string Description          = "RapidPad Support for AutoCAD";
-        private const string LoadControlersValueName = "LOADCTRLS";
+        private const string LoadControllersValueName = "LOADCTRLS";
         private const string ManagedValueName = "MANAGED";//REG_DWORD(4 byte number)  - Manage Status (0=Unmanaged, 1=Managed) [Optional]
         private const string LoaderValueName  = "LOADER";
 
@@ -73,21 +73,21 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
                 // Install never creates Applications. An instance without it is logged and
                 // skipped.
-                using var applicationKey = instanceKey.OpenSubKey(ApplicationsKeyName, true);
-                if (applicationKey == null)
+                using var applicationsKey = instanceKey.OpenSubKey(ApplicationsKeyName, true);
+                if (applicationsKey == null)
                 {
                     _logger.Error("Install was called on AutoCadInstaller, but the 'Applications' key could not be found for RegistryKey " + instance.RegistryKey);
                     return;
                 }
 
                 //Try and open the RapidPad SubKey
-                var     clientAppKey = applicationKey.OpenSubKey(ClientAppKeyName, true);
+                var clientKey = applicationsKey.OpenSubKey(ClientAppKeyName, true);
                 // An existing RapidPad key is reused, so a reinstall overwrites its values instead
                 // of failing.
-                if (clientAppKey == null)
+                if (clientKey == null)
                 {
-                    clientAppKey = applicationKey.CreateSubKey(ClientAppKeyName);
-                    if (clientAppKey == null)
+                    clientKey = applicationsKey.CreateSubKey(ClientAppKeyName);
+                    if (clientKey == null)
                     {
                         _logger.Error("Could not create AutoCAD Application registry entry within RegistryKey " + instance.RegistryKey);
                         return;
@@ -101,18 +101,18 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                 
                 // The loader file name is worked out before any value is written, so an exception
                 // from GetFilename leaves every value unchanged.
-                clientAppKey.SetValue(DescriptionValueName, Description);
+                clientKey.SetValue(DescriptionValueName, Description);
                 // LOADCTRLS and MANAGED are written as REG_DWORD, the format noted for MANAGED
                 // above.
-                clientAppKey.SetValue(LoadControlersValueName, 2, RegistryValueKind.DWord);
-                clientAppKey.SetValue(ManagedValueName, 1, RegistryValueKind.DWord);//We are managed
+                clientKey.SetValue(LoadControllersValueName, 2, RegistryValueKind.DWord);
+                clientKey.SetValue(ManagedValueName, 1, RegistryValueKind.DWord);//We are managed
                 // LOADER holds the full path, e.g. the program directory joined with
                 // Ixletro.Client.BootLoader.AutoCAD2015.dll.
-                clientAppKey.SetValue(LoaderValueName, bootLoaderFilename);
+                clientKey.SetValue(LoaderValueName, bootLoaderFilename);
 
                 _logger.Info("Successfully installed AutoCAD support for registryKey " + instance.RegistryKey);
 
-                clientAppKey.Close();
+                clientKey.Close();
             }
         }
 
@@ -135,13 +135,13 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
             _logger.Info("Uninstalling AutoCAD for registryKey " + instance.RegistryKey);
 
-            var applicationKeyName = GetApplicationsKeyName(instance);
+            var applicationsKeyName = GetApplicationsKeyName(instance);
             
             // This path already ends in Applications, so the helper opens that key directly and
             // RapidPad is opened beneath it.
-            using (var instanceKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationKeyName, true))
+            using (var applicationsKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationsKeyName, true))
             {
-                if (instanceKey == null)
+                if (applicationsKey == null)
                 {
                     _logger.Error("Install was called on AutoCadInstaller, but the 'Applications' key could not be found for RegistryKey " + instance.RegistryKey);
                     return;
@@ -151,23 +151,23 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                 try
                 {
                     //Remove all values of the RapidPad Entry.
-                    var applicationKey = instanceKey.OpenSubKey(ClientAppKeyName, true);
-                    if (applicationKey == null)
+                    var clientKey = applicationsKey.OpenSubKey(ClientAppKeyName, true);
+                    if (clientKey == null)
                     {
                         _logger.Error("Inside Uninstall AutoCadInstance, but the RapidPad application key could not be read.");
                         return;
                     }
 
                     //First delete all values
-                    foreach (var valueName in applicationKey.GetValueNames())
+                    foreach (var valueName in clientKey.GetValueNames())
                     {
                         _logger.Info($"Deleting value: {valueName}");
-                        applicationKey.DeleteValue(valueName);
+                        clientKey.DeleteValue(valueName);
                     }
                     
                     //Then delete the registry keys themselves.
-                    applicationKey.Close();
-                    instanceKey.DeleteSubKey(ClientAppKeyName, true);
+                    clientKey.Close();
+                    applicationsKey.DeleteSubKey(ClientAppKeyName, true);
                 }
                 catch (Exception ex)
                 {
@@ -190,25 +190,25 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
             foreach (var instance in instances)
             {
                 //First check to see if a subKey Applications exists in this registry key.
-                string applicationKeyName = GetApplicationsKeyName(instance);
-                _logger.Info($"Calculating ApplicationKeyName for instances at registry {instance.RegistryKey}, {applicationKeyName}");
+                string applicationsKeyName = GetApplicationsKeyName(instance);
+                _logger.Info($"Calculating ApplicationKeyName for instances at registry {instance.RegistryKey}, {applicationsKeyName}");
 
                 //By default, we assume client does not exist.
                 instance.ClientAlreadyInstalled = false;
 
                 // Opened read-only, so the check needs no write access.
-                using (var applicationKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationKeyName, false))
+                using (var applicationsKey = _autoCadRegistryHelper.GetAutoCadInstanceKey(applicationsKeyName, false))
                 {
                     //Can't find the Applications key, or there was an error getting it, so just continue.
-                    if (applicationKey == null)
+                    if (applicationsKey == null)
                     {
                         _logger.Error($"Could not load Applications SubKey at {instance.RegistryKey}, since we have a valid instance we should be able to open it.");
                         continue;
                     }
 
                     //Next check if there is a RapidPad SubKey.
-                    using var ixletroKey = applicationKey.OpenSubKey(ClientAppKeyName, false);
-                    if (ixletroKey == null)
+                    using var clientKey = applicationsKey.OpenSubKey(ClientAppKeyName, false);
+                    if (clientKey == null)
                     {
                         _logger.Error($"RapidPad SubKey does not exist at  {instance.RegistryKey}");
                         continue;

@@ -54,15 +54,15 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
 
                     var subKeyNames = acadKey.GetSubKeyNames();
 
-                    foreach (string instance in subKeyNames)
+                    foreach (string childSubKey in subKeyNames)
                     {
                         // Only subkeys whose name starts with "ACAD-", in any case, and contains a
                         // colon count as instances.
-                        if (instance.IndexOf("ACAD-", System.StringComparison.InvariantCultureIgnoreCase) != 0
-                            || instance.IndexOf(":", System.StringComparison.InvariantCultureIgnoreCase) == -1)
+                        if (childSubKey.IndexOf("ACAD-", System.StringComparison.InvariantCultureIgnoreCase) != 0
+                            || childSubKey.IndexOf(":", System.StringComparison.InvariantCultureIgnoreCase) == -1)
                             continue;
 
-                        using var instanceKey = acadKey.OpenSubKey(instance);
+                        using var instanceKey = acadKey.OpenSubKey(childSubKey);
                         if (instanceKey == null)
                             continue;
 

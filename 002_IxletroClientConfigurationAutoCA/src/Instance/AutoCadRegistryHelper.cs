@@ -75,7 +75,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
                 parentKey.Close();
                 if (instanceKey == null)
                 {
-                    _logger.Error($"Trying to work up subKeys, ");
+                    _logger.Error("Trying to work up subKeys, ");
                     return null;
                 }
             }

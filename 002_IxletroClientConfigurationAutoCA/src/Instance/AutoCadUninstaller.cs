@@ -18,16 +18,16 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
             _autoCadInstaller = autoCadInstaller;
         }
 
-        public void UninstallAll(  )
+        public void UninstallAll()
         {
 
-            var list = _autoCadInstanceParser.Parse();
+            var instances = _autoCadInstanceParser.Parse();
 
             // Must run before Uninstall, which refuses any instance without
             // ClientAlreadyInstalled.
-            _autoCadInstaller.CheckForExistingInstallations(list);
+            _autoCadInstaller.CheckForExistingInstallations(instances);
 
-            foreach (var instance in list)
+            foreach (var instance in instances)
             {
                 if (instance.ClientAlreadyInstalled)
                 {

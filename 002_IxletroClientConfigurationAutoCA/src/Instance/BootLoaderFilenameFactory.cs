@@ -103,14 +103,14 @@ namespace Ixletro.Client.Configuration.AutoCAD.Instance
             return _programFilesConfigurationFactory.IsOperationSystem64Bit();
         }
 
-        // Builds the dll filename from the appropriate format string and verion code
+        // Builds the dll filename from the appropriate format string and version code
         private string BuildFilename(string version, VersionKey key)
         {
             // e.g. "2009_x86" gives Ixletro.Client.BootLoader.AutoCAD2009_x86.dll.
-            var value = string.Format(FilenameFormat, version);
+            var filename = string.Format(FilenameFormat, version);
             // Is64Bit is queried again here only for the log line.
-            _logger.Info($"inside IBootLoaderFilenameFactory, using filename {value} for version {key}, 64bit {Is64Bit()}");
-            return value;
+            _logger.Info($"inside IBootLoaderFilenameFactory, using filename {filename} for version {key}, 64bit {Is64Bit()}");
+            return filename;
         }
     }
 }

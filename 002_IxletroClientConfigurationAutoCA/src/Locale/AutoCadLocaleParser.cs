@@ -32,11 +32,10 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
 
             foreach (var fieldInfo in fields)
             {
-                object value = fieldInfo.GetRawConstantValue();
                 _locales.Add(new AutoCadLocale()
                              {
                                  Name = fieldInfo.Name,
-                                 Code = (int)value
+                                 Code = (int)fieldInfo.GetRawConstantValue()
                              });
             }
 
@@ -58,17 +57,17 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
         {
             // Takes the text after the first colon. With no colon, IndexOf returns -1 and the
             // whole key is used.
-            string localeID = instance.RegistryKey.Substring(instance.RegistryKey.IndexOf(":", StringComparison.InvariantCultureIgnoreCase) + 1);
-            if (localeID.Length < 3)
+            string localeCode = instance.RegistryKey.Substring(instance.RegistryKey.IndexOf(":", StringComparison.InvariantCultureIgnoreCase) + 1);
+            if (localeCode.Length < 3)
             {
                 instance.Locale = _defaultLocale;
                 return;
             }
 
-            int locale;
+            int languageCode;
             // Only the last two characters are parsed, as hex, e.g. "409" yields "09", which is 9,
             // and "411" yields 0x11.
-            if (!int.TryParse(localeID.Substring(localeID.Length - 2), System.Globalization.NumberStyles.HexNumber, null, out locale))
+            if (!int.TryParse(localeCode.Substring(localeCode.Length - 2), System.Globalization.NumberStyles.HexNumber, null, out languageCode))
             {
                 instance.Locale = _defaultLocale;
                 return;
@@ -77,11 +76,11 @@ namespace Ixletro.Client.Configuration.AutoCAD.Locale
 
             AutoCadLocale found = null;
             // The loop does not stop at a match, so if codes repeat the last matching entry wins.
-            foreach (var loc in GetLocales())
+            foreach (var knownLocale in GetLocales())
             {
-                if (loc.Code == locale)
+                if (knownLocale.Code == languageCode)
                 {
-                    found = loc;
+                    found = knownLocale;
                 }
             }
 

@@ -41,7 +41,7 @@ namespace Ixletro.Client.Configuration.AutoCAD.Version
             //It should be stated all registries are similar in that they have a syntax like this..
             //ACAD-7001:409
             //Where the ID is the digit after the "-" character, then "x007" for 2007, "x008" for 2008 and so on.
-            //The second group of Characters after the ':' seem specific to the autocad install localization, langauge etc.
+            //The second group of Characters after the ':' seem specific to the autocad install localization, language etc.
             _versions = new List<AutoCadVersion>();
             // Lookup compares ProductId, ignoring case, with only the first character after
             // "ACAD-". If two entries ever share an id, the earlier one wins.
@@ -82,27 +82,27 @@ namespace Ixletro.Client.Configuration.AutoCAD.Version
 
         private void ParseInternal(AutoCadInstance instance)
         {
-            string release = instance.RegistryKey;
+            string registryKey = instance.RegistryKey;
             // Only the text after the last backslash is parsed, e.g. a key ending in
             // \ACAD-7001:409 leaves "ACAD-7001:409".
-            int index = instance.RegistryKey.LastIndexOf("\\", StringComparison.InvariantCultureIgnoreCase);
-            if (index > -1)
+            int lastSeparatorIndex = instance.RegistryKey.LastIndexOf("\\", StringComparison.InvariantCultureIgnoreCase);
+            if (lastSeparatorIndex > -1)
             {
-                release = release.Substring(index + 1);
+                registryKey = registryKey.Substring(lastSeparatorIndex + 1);
             }
 
             //The registryKey should be a form of "ACAD-####:###"
-            if (release.IndexOf("ACAD-", StringComparison.InvariantCultureIgnoreCase) != 0)
+            if (registryKey.IndexOf("ACAD-", StringComparison.InvariantCultureIgnoreCase) != 0)
             {
                 instance.Version = _unknownVersion;
                 return;
             }
 
             // e.g. "ACAD-7001:409" becomes "7001:409".
-            release = release.Substring(5); //Skip the first 5 characters "ACAD-"
+            registryKey = registryKey.Substring(5); //Skip the first 5 characters "ACAD-"
 
             //The registryKey should be a form of "ACAD-####:###"
-            var colonIndex = release.IndexOf(":", StringComparison.InvariantCultureIgnoreCase);
+            var colonIndex = registryKey.IndexOf(":", StringComparison.InvariantCultureIgnoreCase);
             if (colonIndex == -1)
             {
                 instance.Version = _unknownVersion;
@@ -112,26 +112,24 @@ namespace Ixletro.Client.Configuration.AutoCAD.Version
             //break into two parts based on colon.
             //first part is ########, second part is ###
 
-            string part1 = release.Substring(0, colonIndex);
+            string acadVersion = registryKey.Substring(0, colonIndex);
             // Fewer than three characters before the colon counts as unknown, e.g. "ACAD-70:409".
-            if (part1.Length < 3)
+            if (acadVersion.Length < 3)
             {
                 instance.Version = _unknownVersion;
                 return;
             }
 
-            //Get the first character from part1
-            string prodID1 = part1.Substring(0, 1);
-            string prodID2 = part1.Substring(1, 1);
-            string prodID3 = part1.Substring(2);
+            //Get the first character from acadVersion
+            string productId = acadVersion.Substring(0, 1);
 
             AutoCadVersion version = null;
             // For "7001" the first character "7" matches AutoCAD 2009.
-            foreach (var v in GetVersions())
+            foreach (var availableVersion in GetVersions())
             {
-                if (v.ProductId.Equals(prodID1, StringComparison.InvariantCultureIgnoreCase))
+                if (availableVersion.ProductId.Equals(productId, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    version = v;
+                    version = availableVersion;
                     break;
                 }
             }
