@@ -12,8 +12,8 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper
     static class Program
     {
         /// <summary>
-        /// Builds the container, shows the main form and, once its window exists (views are
-        /// swapped through it), starts looking for the supported apps.
+        /// Builds the container, shows the main form and, once it is shown (views are swapped
+        /// through it), starts looking for the supported apps.
         /// </summary>
         [STAThread]
         static void Main()
@@ -29,7 +29,7 @@ namespace Ixletro.Client.Setup.Installer.Bootstrapper
             builder.InitializeServiceLocator();
 
             var mainForm = RapidPadServiceLocator.Instance.Resolve<frmMain>();
-            mainForm.Load += (sender, args) => RapidPadServiceLocator.Instance.Resolve<InstallHandler>().Initialize();
+            mainForm.Shown += (sender, args) => RapidPadServiceLocator.Instance.Resolve<InstallHandler>().Initialize();
             Application.Run(mainForm);
         }
     }
